@@ -1,0 +1,71 @@
+using UnityEngine;
+/// <summary>
+/// Runs in edit mode too, so the shared materials update while the scene is being edited.
+/// </summary>
+[ExecuteInEditMode]
+public class BuildLightmapDayTimeHandle : MonoBehaviour
+{
+    public Material[] buildMaterials;
+    public float currentLightValue;
+    public float dayTimeStart = 9;
+    public float dayTimeEnd = 18;
+    public bool isDay = true;
+    // Update is called once per frame
+    void Update()
+    {
+        Freash();
+    }
+    void Freash()
+    {
+        if (LanvozaDayTimeSystem.GetSington() == null)
+        {
+            return;
+        }
+        // Both bounds are exclusive: times of exactly 9 or 18 count as night.
+        if ((LanvozaDayTimeSystem.GetSington().nowTime > dayTimeStart && LanvozaDayTimeSystem.GetSington().nowTime < dayTimeEnd))
+        {
+            ChangeToDay();
+        }
+        else
+        {
+            ChangeToNight();
+        }
+    }
+
+    void ChangeToDay()
+    {
+        // The value is written only on a change of state, not every frame; isDay starts true, so
+        // an initial day time writes nothing.
+        if(!isDay)
+        {
+            isDay = true;
+            SetLightValue(0);
+        }
+    }
+    void ChangeToNight()
+    {
+        if (isDay)
+        {
+            isDay = false;
+            SetLightValue(1);
+        }
+    }
+    void SetLightValue(float targetLightValue)
+    {
+        currentLightValue = targetLightValue;
+        SetLightValue();
+    }
+    [ContextMenu("SetLightValue")]
+    void SetLightValue()
+    {
+        for (int i = 0; i < buildMaterials.Length;i++ )
+        {
+            if (buildMaterials[i] != null)
+            {
+                // Day sets the shader value 0 and night sets 1, written to the shared material
+                // assets.
+                buildMaterials[i].SetFloat("_LightValue", currentLightValue);
+            }
+        }
+    }
+}
