@@ -443,8 +443,8 @@ public class BusSeatManager : MonoBehaviour
     public List<BusSeatPosition> GetSeatPositionList(bool getOnFlag, int count, int doorIndex = -1)
     {
         // Forbidden seats are released only when empty seats fall short and the two lists together
-        // hold more than needed.
-        if (getOnFlag && emptySeatPositions.Count < count && emptySeatPositions.Count + forbiddenSeatPositions.Count > count )
+        // hold at least as many as needed.
+        if (getOnFlag && emptySeatPositions.Count < count && emptySeatPositions.Count + forbiddenSeatPositions.Count >= count )
         {
             emptySeatPositions.AddRange(forbiddenSeatPositions);
             forbiddenSeatPositions.Clear();

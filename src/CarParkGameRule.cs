@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using LPHintInfo;
 using DG.Tweening;
+using milaTor.Widget;
 public class CarParkGameRule : MonoBehaviour
 {
     public TruckUi truckUI;

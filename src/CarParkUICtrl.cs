@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using DG.Tweening;
+using milaTor.Widget;
 
 /// <summary>
 /// Drives the in-level HUD and the pause, win, fail and result panels, and credits level and career
@@ -471,8 +472,8 @@ public class RewardInfo
     }
 
     /// <summary>
-    /// Only the good1, good2 and reward totals are copied; the good3 fields are left as they were.
-    /// Every source field read must be assigned on targetvalue.
+    /// Copies every row and the reward total. Every source field read must be assigned on
+    /// targetvalue.
     /// </summary>
     public void CopyValue(RewardInfo targetvalue)
     {
@@ -499,6 +500,18 @@ public class RewardInfo
         if (good2Total != null)
         {
             good2Total.text = targetvalue.good2Total.text;
+        }
+        if (good3Price != null)
+        {
+            good3Price.text = targetvalue.good3Price.text;
+        }
+        if (good3Num != null)
+        {
+            good3Num.text = targetvalue.good3Num.text;
+        }
+        if (good3Total != null)
+        {
+            good3Total.text = targetvalue.good3Total.text;
         }
         if (rewardTotal != null)
         {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DarkTonic.MasterAudio;
+using milaTor.Widget;
 
 public class Cover : SDKComponent
 {

@@ -129,6 +129,7 @@ public class DancePeople : MonoBehaviour {
         GetOn = 1,
         GetOff = 2,
         WalkForward = 3,
+        onVehicle = 4,
 
     }
     public WalkingState preWalkingState;
@@ -569,7 +570,7 @@ public class DancePeople : MonoBehaviour {
             {
                 if (i != nowPoint-1)
                 {
-                    distance = walkPoints[i].position - walkPoints[i - 1].position;
+                    distance = walkPoints[i + 1].position - walkPoints[i].position;
                     distance.y = 0;
                     targetDistance -= distance.magnitude;
                 }

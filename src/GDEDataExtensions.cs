@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class GDEDataExtensions : MonoBehaviour
+public static class GDEDataExtensions
 {
     /// <summary>
     /// Initialization is attempted only once. The flag is cleared even when Init fails, so a
@@ -30,11 +30,11 @@ public class GDEDataExtensions : MonoBehaviour
         return GameDataEditor.GDEDataManager.DataDictionary;
     }
 
-    public static bool TryGetCustom<T>(string key, out T value) where T : GameDataEditor.IGDEData, new()
+    public static bool TryGetCustom<T>(this string key, out T value) where T : GameDataEditor.IGDEData, new()
     {
         return (GameDataEditor.DictionaryExtensions.TryGetCustom(GetDataDictionary(), key, out value));
     }
-    public static T TryGetCustom<T>(string key) where T : GameDataEditor.IGDEData, new()
+    public static T TryGetCustom<T>(this string key) where T : GameDataEditor.IGDEData, new()
     {
         T ret = null;
         if (GameDataEditor.DictionaryExtensions.TryGetCustom(GetDataDictionary(), key, out ret))
@@ -165,7 +165,7 @@ public class GDEDataExtensions : MonoBehaviour
         return index;
     }
 
-    public static bool IsNullOrEmpty<T>(T value) where T : GameDataEditor.IGDEData, new()
+    public static bool IsNullOrEmpty<T>(this T value) where T : GameDataEditor.IGDEData, new()
     {
         if (value == null || string.IsNullOrEmpty(value.Key))
             return true;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using milaTor.Widget;
 
 /// <summary>
 /// Help screen; both buttons change scene over 2 seconds.

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using ExtensityMethodLibrary;
 using LPHintInfo;
+using milaTor.Widget;
 /// <summary>
 /// Mission node that plays the graduation cutscene at the nearest animation point and completes the
 /// mission when it ends.

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using milaTor.Widget;
 
 /// <summary>
 /// Selects one mode button at a time, remembers its list index in PlayerPrefs, and drives show and

@@ -62,10 +62,9 @@ public class SelectorTransformCondition : SelectorCondition {
     [ContextMenu("CullTranformLocalRotationX")]
     public void CullTranformLocalRotationX(){
 		for (int i = 0; i < targetSelector.results.Count; i++) {
-			// Rotation reads the world eulerAngles despite the method name, and Unity reports them
-			// in the range 0 to 360. A target of -90 with flag 0 therefore matches nothing; 270
-			// would be needed.
-			if(!CompareFloat( targetSelector.results[i].transform.rotation.eulerAngles.x,targetValue,flag ))
+			// Unity reports the local euler angles in the range 0 to 360. A target of -90 with flag 0
+			// therefore matches nothing; 270 would be needed.
+			if(!CompareFloat( targetSelector.results[i].transform.localEulerAngles.x,targetValue,flag ))
 			{
 				targetSelector.results.RemoveAt(i);
 				i--;
@@ -77,7 +76,7 @@ public class SelectorTransformCondition : SelectorCondition {
     [ContextMenu("CullTranformLocalRotationY")]
     public void CullTranformLocalRotationY(){
 		for (int i = 0; i < targetSelector.results.Count; i++) {
-			if(!CompareFloat( targetSelector.results[i].transform.rotation.eulerAngles.y,targetValue,flag ))
+			if(!CompareFloat( targetSelector.results[i].transform.localEulerAngles.y,targetValue,flag ))
 			{
 				targetSelector.results.RemoveAt(i);
 				i--;
@@ -89,7 +88,7 @@ public class SelectorTransformCondition : SelectorCondition {
     [ContextMenu("CullTranformLocalRotationZ")]
     public void CullTranformLocalRotationZ(){
 		for (int i = 0; i < targetSelector.results.Count; i++) {
-			if(!CompareFloat( targetSelector.results[i].transform.rotation.eulerAngles.z,targetValue,flag ))
+			if(!CompareFloat( targetSelector.results[i].transform.localEulerAngles.z,targetValue,flag ))
 			{
 				targetSelector.results.RemoveAt(i);
 				i--;

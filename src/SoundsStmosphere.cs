@@ -156,7 +156,7 @@ public class SoundsStmosphere : MonoBehaviour {
         isDoorOpen = false;
         // Restores the volume at once instead of waiting for the fade-in in Update.
         MasterAudio.PlaylistMasterVolume = fadeOutMusicOldVolume;
-        
+        fadeOutMusicCurrentVolume = fadeOutMusicOldVolume;
     }
 
     /// <summary>

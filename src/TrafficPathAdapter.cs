@@ -133,9 +133,7 @@ public class TrafficPathAdapter : MonoBehaviour {
         List<Vector3> posisList = new List<Vector3>();
         for (int i = 0; i < pointList.Count; i++)
         {
-            // Distance is measured to the previous input point, not the last kept one. Points at
-            // 0, 0.6 and 1.2 with an offset of 1 keep only 0. The first point is always kept.
-            if (i != 0 && Vector3.Distance(pointList[i].transform.position, pointList[i - 1].transform.position) < minPointOffset)
+            if (i != 0 && Vector3.Distance(pointList[i].transform.position, posisList[posisList.Count - 1]) < minPointOffset)
             {
                 continue;
             }

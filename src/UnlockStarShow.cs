@@ -1,6 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
+using milaTor.Widget;
 
 /// <summary>
 /// Shows star progress toward unlocking the free mode, or hides itself once the mode is unlocked.

@@ -43,7 +43,7 @@ namespace GameDataEditor
                         {
                             using (CryptoStream cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Read))
                             {
-                                int decryptedByteCount = cs.Read(readBuffer, 0, readBuffer.Length);
+                                int decryptedByteCount = cs.ReadAtLeast(readBuffer, readBuffer.Length, false);
                                 // decryptedByteCount limits decoding to the bytes actually
                                 // returned, so the unused end of the buffer is ignored.
                                 output = Encoding.UTF8.GetString(readBuffer, 0, decryptedByteCount);

@@ -1,0 +1,19 @@
+using GameDataEditor;
+
+/// <summary>
+/// State of the first-purchase pack.
+/// </summary>
+public class FirstPurchaseSingleton
+{
+    public static FirstPurchaseSingleton instance = new FirstPurchaseSingleton();
+
+    /// <summary>
+    /// True while the first-purchase pack can still be bought.
+    /// </summary>
+    public bool CheckButtonState()
+    {
+        GDEUnLockItemData item;
+        return GDEDataManager.DataDictionary.TryGetCustom(GDEUnLockItemDataKeys.removead_FirstPurchase.ToString(), out item)
+            && Main.CheckUnlockItemsAvailable(item);
+    }
+}

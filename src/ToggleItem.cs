@@ -1,0 +1,50 @@
+using milaTor.Widget;
+using UnityEngine;
+
+/// <summary>
+/// Shows or hides a UI group through the UITween on the same object: animated, or set at once to
+/// the shown or hidden value.
+/// </summary>
+public class ToggleItem : MonoBehaviour
+{
+    public static void Toggle(ToggleItem[] items, bool show, bool withoutTween)
+    {
+        for (int i = 0; i < items.Length; i++)
+        {
+            items[i].Toggle(show, withoutTween);
+        }
+    }
+
+    public void Toggle(bool show, bool withoutTween)
+    {
+        if (withoutTween)
+        {
+            if (show)
+            {
+                SetToShowValue();
+            }
+            else
+            {
+                SetToHideValue();
+            }
+        }
+        else if (show)
+        {
+            GetComponent<UITween>().Show();
+        }
+        else
+        {
+            GetComponent<UITween>().Hide();
+        }
+    }
+
+    public void SetToHideValue()
+    {
+        GetComponent<UITween>().SetHide();
+    }
+
+    public void SetToShowValue()
+    {
+        GetComponent<UITween>().SetTarget();
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one global world: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a fresh world with the example's scenes and prefabs registered.
+/// </summary>
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        EngineHost.Reset();
+        Scenes.RegisterAll();
+    }
+
+    protected static T Find<T>() where T : Object
+    {
+        return Object.FindObjectOfType<T>();
+    }
+
+    /// <summary>Loads a scene as the game does and lets its first frames run.</summary>
+    protected static void Load(string scene, float seconds = 0.5f)
+    {
+        Application.LoadLevel(scene);
+        EngineHost.Run(seconds);
+    }
+
+    /// <summary>Steps frames and requires that no script threw.</summary>
+    protected static void Run(float seconds)
+    {
+        EngineHost.Run(seconds);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+}
