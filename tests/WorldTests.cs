@@ -28,6 +28,7 @@ public class WorldTests : GameTest
     {
         for (int i = 0; i < 1200 && !done(); i++) EngineHost.Step();
         Assert.True(done());
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     /// <summary>Starts the engine, drives to the stop at z and opens the door.</summary>
@@ -256,6 +257,7 @@ public class WorldTests : GameTest
     {
         PersistentAudioSettings.MixerVolume = 0;
         Load("ingame");
+        Run(0.1f);
         AudioSource crowd = SoundsStmosphere.Instance.humanSounds;
         Assert.True(crowd.mute && !crowd.isPlaying && !crowd.loop);
         Assert.Equal(0, crowd.maxDistance);
