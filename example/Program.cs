@@ -18,8 +18,12 @@ public static class Program
         EngineHost.Run(1);
 
         CoverSession();
+        WorldSession();
         LevelSession();
         GarageSession();
+        ModesSelectSession();
+        CutsceneSession();
+        FreeRideSession();
 
         foreach (Exception e in EngineHost.Exceptions) Console.WriteLine("EXCEPTION: " + e);
         Console.WriteLine(EngineHost.Exceptions.Count == 0 ? "Session ended with no exception." : EngineHost.Exceptions.Count + " exception(s).");
@@ -263,6 +267,210 @@ public static class Program
         EventTriggerListener.Get(buttons.addButton.gameObject).OnPointerUp(null);
         EngineHost.Run(0.5f);
         Console.WriteLine("Right button let go: bus steering " + rule.userCar.steerInput);
+    }
+    #endregion
+
+    #region World
+    /// <summary>
+    /// The town around the level as it opens at dusk: the clock and the lamps, the city added
+    /// once, the NPCs, the crowds near and far, and the navigation to the arrow's target.
+    /// </summary>
+    static void WorldSession()
+    {
+        LanvozaDayTimeSystem clock = LanvozaDayTimeSystem.GetSington();
+        DayNightItem lights = Find<DayNightItem>();
+        Console.WriteLine("== Town (scene " + Application.loadedLevelName + "): " + clock.nowTime.ToString("0.00") + " h, lamps on "
+            + lights.nightItem[0].activeSelf + ", city added " + (GameObject.Find("Buildings") != null));
+        EngineHost.Run(4);
+        Console.WriteLine("4 s later: " + clock.nowTime.ToString("0.00") + " h, lamps on " + lights.nightItem[0].activeSelf
+            + ", building light " + Find<BuildLightmapDayTimeHandle>().buildMaterials[0].GetFloat("_LightValue")
+            + ", city props left " + GameObject.Find("Props").transform.childCount + ", parked car paint " + Find<RandomSkin>().nowUsedMaterial.name);
+        NpcPerson talker = GameObject.Find("Talker").GetComponent<NpcPerson>();
+        NpcPerson walker = GameObject.Find("Walker").GetComponent<NpcPerson>();
+        Console.WriteLine("NPCs: talker " + (talker.animatorNpc.GetBool("Idle") ? "idle" : talker.nowStateKey) + ", walker " + walker.npcState
+            + " to " + walker.targetCurvy.name + " of " + walker.targetCurvy.Spline.name + ", near crowd shown "
+            + GameObject.Find("NearCrowd").GetComponent<EnvirenmentNpcItems>().items[0].activeSelf + ", far crowd shown "
+            + GameObject.Find("FarCrowd").GetComponent<EnvirenmentNpcItems>().items[0].activeSelf);
+        TrafficNavigation.NavigationInfo route = Find<TrafficNavigation>().targetNavigationList[0];
+        Console.WriteLine("Navigation to " + route.targetPoint.point.name + " at z " + route.targetPoint.point.position.z + ": roads "
+            + string.Join(", ", route.route.ConvertAll(r => r.name)));
+    }
+    #endregion
+
+    #region Modes
+    /// <summary>
+    /// The mode select that the garage's Play opens: the mode buttons and the star progress; then
+    /// level mode, the level select with the reward popup of the level just won, paging, level 2.
+    /// </summary>
+    static void ModesSelectSession()
+    {
+        ModeSelect select = Find<ModeSelect>();
+        UnlockStarShow stars = Find<UnlockStarShow>();
+        Console.WriteLine("== Mode select: " + ModeButtonInfo(select.modeList[0]) + "; " + ModeButtonInfo(select.modeList[1]) + "; stars "
+            + stars.nowNum.text + stars.needNum.text + " (bar " + stars.scheduleImage.fillAmount.ToString("0.00") + ") \"" + stars.ShowHintInfo.text + "\"");
+        PressButton(select.modeList[0].gameObject);
+        Console.WriteLine("Tap level mode: " + ModeButtonInfo(select.modeList[0]) + "; " + ModeButtonInfo(select.modeList[1]));
+        int money = global::Main.Sington().GetUserData().money;
+        select.modeList[0].selectFlags[0].transform.Find("Play").GetComponent<Button>().onClick.Invoke();
+        LevelSelect levels = Find<LevelSelect>();
+        EngineHost.Run(0.5f);
+        Console.WriteLine("Play: mode " + ModeInfo.GetSington().nowModeType + ", level select with " + levels.levelList.Count + " levels on "
+            + levels.pageSelect.maxPage + " pages, page " + levels.pageSelect.nowPage + ": " + LevelInfo(levels, 0) + "; " + LevelInfo(levels, 1) + "; " + LevelInfo(levels, 2));
+        ItemsTipW tip = Find<ItemsTipW>();
+        if (tip != null)
+        {
+            Console.WriteLine("Reward popup of the completed level \"" + tip.infoText.text + "\": money " + money + " -> " + global::Main.Sington().GetUserData().money);
+            tip.OnClose();
+            EngineHost.Run(0.5f);
+        }
+        levels.PageStep(1);
+        EngineHost.Run(0.5f);
+        Console.WriteLine("Next page: page " + levels.pageSelect.nowPage + ", content x " + levels.pageSelect.content.anchoredPosition.x + ", level "
+            + levels.levelList[10].GetComponent<LevelIcon>().levelNumText.text + " at x " + levels.levelList[10].GetComponent<RectTransform>().anchoredPosition.x);
+        levels.PageStep(-1);
+        EngineHost.Run(0.5f);
+        Console.WriteLine("Previous page: page " + levels.pageSelect.nowPage + ", content x " + levels.pageSelect.content.anchoredPosition.x);
+        PressButton(levels.levelList[1]);
+        EngineHost.Run(1);
+        Console.WriteLine("Level 2 chosen: scene " + Application.loadedLevelName + ", level " + global::Main.Sington().GetUserData().nowlevel + ", mode " + ModeInfo.GetSington().nowModeType);
+    }
+
+    static string ModeButtonInfo(ModeSelectBaseButton mode)
+    {
+        string info = mode.modeName + (mode.lockStateItems[0].activeSelf ? " locked" : " unlocked");
+        if (mode.selectFlags[0].activeSelf)
+        {
+            info += ", selected: \"" + mode.unlockStateDescribleText.text + "\"" + (mode.isUnlock ? "" : " for " + mode.unLockType.coinText.text + " coins or " + mode.unLockType.dollarText.text);
+        }
+        return info;
+    }
+
+    static string LevelInfo(LevelSelect levels, int i)
+    {
+        LevelIcon icon = levels.levelList[i].GetComponent<LevelIcon>();
+        string info = "level " + icon.levelNumText.text + " " + icon.stars.FindAll(s => s.activeSelf).Count + " stars" + (icon.lockFlag.activeSelf ? " locked" : "");
+        foreach (LevelRewardInfo reward in icon.rewardInfos)
+        {
+            if (reward.rewardRoot.activeSelf) info += ", reward " + reward.rewardText.text + (reward.rewardText.gameObject.activeSelf ? "" : " (got)");
+        }
+        return info;
+    }
+    #endregion
+
+    #region Cutscene
+    /// <summary>
+    /// Level 4 opens at the school: the black fade, the students placed at the school point and
+    /// walking off, the camera tween, the end that gives UI, music and control back and completes
+    /// the school node; then the level again, skipped.
+    /// </summary>
+    static void CutsceneSession()
+    {
+        global::Main.Sington().GetUserData().nowlevel = 4;
+        Application.LoadLevel("ingame");
+        EngineHost.Run(0.2f);
+        FinishSchool school = FinishSchool.single;
+        FinishSchoolAnimationPoint point = school.schoolPoints[school.nowPlayIndex];
+        Console.WriteLine("== Level 4 (scene " + Application.loadedLevelName + "), " + UnityEngine.Object.FindObjectOfType<InitLevelDataNode>().name + ": control " + CarParkGameRule.single.CarControl
+            + ", engine button " + CarParkGameRule.single.enginButton.gameObject.activeSelf + ", cutscene bars " + Shown("CutsceneBars") + ", music " + MasterAudio.CurrentPlaylist);
+        EngineHost.Run(0.9f);
+        Console.WriteLine("Black: " + school.nowStudents.Count + " students placed at the school point, " + Walking(school) + " already walking off, school camera on " + point.targetCamera.enabled + ", game UI shown " + Shown("PeopleCount") + ", music \"" + MasterAudio.CurrentPlaylist + "\"");
+        EngineHost.Run(3);
+        Console.WriteLine("Faded in: camera tween playing " + point.cameraTween.GetAnimationState() + ", camera at " + point.targetCamera.transform.position
+            + ", skip button " + CarParkGameRule.single.uiCtrl.skipWalkingAnimationButton.gameObject.activeSelf + ", students walking off " + Walking(school));
+        EngineHost.Run(8);
+        Console.WriteLine("Later: students walking off " + Walking(school) + ", camera at " + point.targetCamera.transform.position);
+        EngineHost.Run(10);
+        Console.WriteLine("End: " + CutsceneEnd(school, point));
+
+        Application.LoadLevel("ingame");
+        EngineHost.Run(5);
+        school = FinishSchool.single;
+        point = school.schoolPoints[school.nowPlayIndex];
+        CarParkGameRule.single.SkipWalk();
+        EngineHost.Run(2.5f);
+        Console.WriteLine("Level 4 again, skip pressed: " + CutsceneEnd(school, point));
+    }
+
+    static int Walking(FinishSchool school)
+    {
+        return school.nowStudents.FindAll(s => s.walkingState == DancePeople.WalkingState.WalkForward).Count;
+    }
+
+    static string CutsceneEnd(FinishSchool school, FinishSchoolAnimationPoint point)
+    {
+        return "playing " + school.isPlay + ", students " + school.nowStudents.Count + " (in scene " + UnityEngine.Object.FindObjectsOfType<DancePeople>().Length
+            + " people), school camera on " + point.targetCamera.enabled + ", game UI shown " + Shown("PeopleCount") + ", cutscene bars " + Shown("CutsceneBars")
+            + ", music " + MasterAudio.CurrentPlaylist + ", control " + CarParkGameRule.single.CarControl + ", engine button " + CarParkGameRule.single.enginButton.gameObject.activeSelf
+            + ", node " + UnityEngine.Object.FindObjectOfType<InitLevelDataNode>().name + ", next " + CarParkGameRule.single.getOnMissionList[0].name;
+    }
+    #endregion
+
+    #region FreeRide
+    /// <summary>
+    /// Free ride as a player reaches it: with 30 stars the cover's Free mode opens the garage, the
+    /// mode select's free ride starts it. A checkpoint, fuel used by driving, the fuel panel (cash,
+    /// ad and real-money refills), then quitting with confirmation.
+    /// </summary>
+    static void FreeRideSession()
+    {
+        for (int i = 1; i <= 10; i++)
+        {
+            GDELevelDataData level = global::Main.Sington().GetNowLevelData(i);
+            level.isunlock = level.isLevelCompleted = true;
+            level.nowStars = 3;
+        }
+        CarParkGameRule.single.OnMenu();
+        EngineHost.Run(1);
+        Cover cover = Find<Cover>();
+        Console.WriteLine("== Cover again (ten levels with 3 stars): stars " + cover.nowStar.text + cover.destStar.text + ", free mode " + (cover.LockFreemodeImage.activeSelf ? "locked" : "unlocked"));
+        cover.OnFreeMode();
+        EngineHost.Run(1);
+        Console.WriteLine("Free mode pressed: scene " + Application.loadedLevelName);
+        Garage._instance.Play();
+        EngineHost.Run(0.5f);
+        ModeSelectBaseButton free = Find<ModeSelect>().modeList[1];
+        PressButton(free.gameObject);
+        Console.WriteLine("Mode select: " + ModeButtonInfo(free));
+        free.selectFlags[0].transform.Find("Play").GetComponent<Button>().onClick.Invoke();
+        EngineHost.Run(1);
+
+        CarParkGameRule rule = CarParkGameRule.single;
+        OiShowlPanel fuel = Find<OiShowlPanel>();
+        Console.WriteLine("== Free ride (scene " + Application.loadedLevelName + ", mode " + ModeInfo.GetSington().nowModeType + "): bus at z " + rule.userCar.transform.position.z
+            + ", fuel " + fuel.pesentText.text + ", money " + global::Main.Sington().GetUserData().money);
+        rule.EngineClicked();
+        EngineHost.Run(1.5f);
+        DriveTo(40);
+        Console.WriteLine("Past the checkpoint at z 30: checkpoints " + FreeModeCheckPointManager.single.triggerInCount + ", money " + global::Main.Sington().GetUserData().money
+            + ", reset point z " + rule.trafficSystem.oldCarPosition.z);
+        DriveTo(140);
+        Console.WriteLine("Drove to z 140: fuel " + fuel.pesentText.text + " (bar " + fuel.pesentImage.fillAmount.ToString("0.00") + "), refill in " + fuel.remainText.text);
+        rule.OnResetPosition();
+        EngineHost.Step();
+        Console.WriteLine("Reset: bus back at z " + rule.userCar.transform.position.z);
+
+        PressButton(fuel.clickBtn);
+        OilAddCanvas canvas = Find<OilAddCanvas>();
+        Console.WriteLine("Fuel panel open " + (canvas != null) + ": real money " + canvas.realMoneyText.text + ", refill in " + canvas.remainTime_OneLife.text
+            + ", ad " + (canvas.WatchReward.noAdFlag.activeSelf ? "not ready" : "ready"));
+        PressButton(canvas.WatchReward.gameObject);
+        Console.WriteLine("Watch an ad: \"" + Find<InfoWindowsCtrl>().infoText.text + "\", fuel " + fuel.pesentText.text);
+        Find<InfoWindowsCtrl>().OnOk();
+        PressButton(canvas.realMoneyText.transform.parent.gameObject);
+        Console.WriteLine("Buy with real money (billing answers unpaid): fuel " + fuel.pesentText.text + ", panel open " + (Find<OilAddCanvas>() != null));
+        int money = global::Main.Sington().GetUserData().money;
+        PressButton(canvas.cashBuyButtonMask.transform.parent.gameObject);
+        Console.WriteLine("Buy with " + canvas.cashMoneybuy + " cash: money " + money + " -> " + global::Main.Sington().GetUserData().money + ", fuel " + fuel.pesentText.text
+            + ", panel open " + (Find<OilAddCanvas>() != null));
+
+        rule.QuitFreeModeWithConfirm();
+        EngineHost.Run(0.5f);
+        InfoWindowsCtrl confirm = Find<InfoWindowsCtrl>();
+        Console.WriteLine("Quit: \"" + confirm.infoText.text + "\"");
+        confirm.OnOk();
+        EngineHost.Run(5);
+        Console.WriteLine("Confirmed: win panel " + rule.uiCtrl.win.activeSelf + ", checkpoints " + rule.uiCtrl.starInfo.text + ", each " + rule.uiCtrl.starInfo.transform.GetChild(0).GetComponent<Text>().text
+            + ", total " + rule.uiCtrl.totalBonus.text + ", money " + global::Main.Sington().GetUserData().money + ", stored z " + ModeInfo.GetSington().oldCarPosition().z);
     }
     #endregion
 }

@@ -23,6 +23,10 @@ public static class Scenes
         EngineHost.RegisterScene("CityScene", BuildCityScene);
         EngineHost.RegisterScene("Quit", BuildQuit);
         RegisterLevelPrefabs();
+        RegisterSchoolLevel();
+        EngineHost.RegisterScene("LevelSelect", BuildLevelSelect);
+        RegisterModesPrefabs();
+        RegisterFreeRidePrefabs();
     }
 
     #region helpers
@@ -210,7 +214,7 @@ public static class Scenes
         Node("BuyButton", carButton.transform);
 
         WidgetManager widgets = root.AddComponent<WidgetManager>();
-        widgets.scenePanels.Add(Widget<WidgetPanel>(WidgetName.ModesSelectPanel, scene).gameObject);
+        AddModes(widgets, scene);
         widgets.scenePanels.Add(Widget<WidgetPanel>(WidgetName.DailyPanel, scene).gameObject);
         GiftPanel gift = Widget<GiftPanel>(WidgetName.GiftPanel, scene);
         widgets.scenePanels.Add(gift.gameObject);
@@ -398,7 +402,7 @@ public static class Scenes
         ui.pause = Panel("Pause", u).gameObject;
         rule.controlRoot = AddControls(rule);
         ui.fail = Panel("Fail", u).gameObject;
-        ui.result = Panel("result", u).gameObject;
+        ui.result = NamedPanel("result", u).parent.gameObject;
         ui.win = Panel("win", u).gameObject;
         Transform win = ui.win.transform;
         ui.compareRootLevel = Node("Compare", win);
@@ -411,6 +415,8 @@ public static class Scenes
         ui.nextlevelButton = Node("NextLevel", buttons);
         ui.levelSelectButton = Node("LevelSelect", buttons);
         ui.garageButton = Node("Garage", buttons);
+        rule.finishSchoolAnimationManager = AddFinishSchool(r, ui);
+        AddFreeRide(rule, ui);
         root.SetActive(true);
     }
 
@@ -601,7 +607,10 @@ public static class Scenes
     {
         CarParkGameRule rule = root.GetComponent<CarParkGameRule>();
         Transform world = Node("World", root).transform;
-        Add<LanvozaDayTimeSystem>("DayTime", world);
+        // The level opens at dusk; a game day passes in eight minutes.
+        LanvozaDayTimeSystem clock = Add<LanvozaDayTimeSystem>("DayTime", world);
+        clock.nowTime = 17.8f;
+        clock.hoursPerSecond = 0.05f;
         DayNightItem lights = Add<DayNightItem>("StreetLights", world);
         lights.dayItem = new GameObject[] { Node("Parasols", lights.transform) };
         lights.nightItem = new GameObject[] { Node("Lamps", lights.transform) };
@@ -794,6 +803,305 @@ public static class Scenes
         GameObject root = Root("Quit");
         root.AddComponent<AutoQuitApplication>();
         root.SetActive(true);
+    }
+    #endregion
+
+    #region Modes
+    /// <summary>
+    /// The garage's mode select (the level and free ride buttons with their lock and choice flags,
+    /// the unlock panel of a locked mode, the star progress to free ride), the current-mode badges,
+    /// the hint line, and the level select panel.
+    /// </summary>
+    static void AddModes(WidgetManager widgets, Transform scene)
+    {
+        WidgetPanel modes = Widget<WidgetPanel>(WidgetName.ModesSelectPanel, scene);
+        widgets.scenePanels.Add(modes.gameObject);
+        widgets.scenePanels.Add(LevelSelectPanel(scene, false).gameObject);
+        Transform panel = modes.transform;
+        ModeSelect select = panel.gameObject.AddComponent<ModeSelect>();
+        // The inspector's values of its private serialized flags: first show picks the first
+        // locked mode, later shows the last chosen one.
+        foreach (string flag in new string[] { "initWithLockMode", "onlyFirstShowInitWithLockMode", "initWithLastMode" })
+        {
+            typeof(ModeSelect).GetField(flag, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(select, true);
+        }
+        Transform unlockMode = NamedPanel("ModelPanel", panel);
+        Add<Button>("Close", unlockMode).onClick.AddListener(() => select.TogglePanel(false));
+        UnlockTypePanel unlock = UnlockPanel("UnlockMode", unlockMode);
+        ModeSelectUISetter badges = Add<ModeSelectUISetter>("ModeBadges", scene);
+        ModeButton<ModeSelect_Level>("Level Mode", -200, select, unlock, null, badges);
+        ModeButton<ModeSelect_FreeRide>("Free Run", 200, select, unlock, "freeModeUnlock", badges);
+        select.GetModeList();
+        panel.gameObject.AddComponent<ModeUnlockStateItems>().GetModeList();
+
+        UnlockStarShow stars = Add<UnlockStarShow>("StarProgress", panel);
+        stars.scheduleImage = Add<Image>("Bar", stars.transform);
+        stars.nowNum = Label("Now", stars.transform);
+        stars.needNum = Label("Need", stars.transform);
+        stars.starInfo = Label("Info", stars.transform);
+        stars.starShow = Add<Image>("Star", stars.transform);
+        stars.ShowHintInfo = Label("Hint", stars.transform);
+        NamedPanel("FreeModeUnlocked", stars.transform);
+        stars.gameObject.AddComponent<Button>().onClick.AddListener(stars.ShowHint);
+        FreeModHit hit = Add<FreeModHit>("FreeModHit", scene);
+        hit.hitText = Label("Hit", hit.transform);
+    }
+
+    /// <summary>
+    /// A mode button: tapping it selects it; while selected it offers Play when unlocked, else
+    /// Unlock (the unlock panel with the mode's unlock item). It also gets a current-mode badge.
+    /// </summary>
+    static void ModeButton<T>(string modeName, float x, ModeSelect select, UnlockTypePanel unlock, string unlockItem, ModeSelectUISetter badges) where T : ModeSelectBaseButton
+    {
+        T button = Add<T>(modeName, select.transform);
+        button.transform.localPosition = new Vector3(x, 0, 0);
+        button.modeName = modeName;
+        button.modeNameTexts.Add(Label("Name", button.transform));
+        button.unlockStateDescribleText = Label("State", button.transform);
+        button.unLockType = unlock;
+        button.gameObject.AddComponent<Button>().onClick.AddListener(() => select.OnModeSelect(button));
+        button.lockStateItems.Add(Node("Lock", button.transform));
+        button.hasUnLockStateItems.Add(Node("Unlocked", button.transform));
+        Transform selected = Node("Selected", button.transform).transform;
+        button.selectFlags.Add(selected.gameObject);
+        button.unSelectFlags.Add(Node("Unselected", button.transform));
+        Button play = Add<Button>("Play", selected);
+        play.onClick.AddListener(select.OnPlayCurrentSeelctMode);
+        button.hasUnLockStateItems.Add(play.gameObject);
+        Button unlockButton = Add<Button>("Unlock", selected);
+        unlockButton.onClick.AddListener(() => select.TogglePanel(true));
+        button.lockStateItems.Add(unlockButton.gameObject);
+        if (unlockItem != null)
+        {
+            button.unLockItemPrice = unlockItem.TryGetCustom<GameDataEditor.GDEUnLockItemData>();
+            button.lockStateItems.Add(unlock.gameObject);
+        }
+        ModeSelectUISetter.ModeItems badge = new ModeSelectUISetter.ModeItems();
+        badge.modeType = button;
+        badge.items.Add(Node(modeName + " Badge", badges.transform));
+        badges.modeItems.Add(badge);
+    }
+
+    /// <summary>
+    /// The level select: icons made from a template, ten anchors for the slots of a page, the
+    /// paged content, page and back buttons, and the "unlock all levels" offer.
+    /// </summary>
+    static WidgetPanel LevelSelectPanel(Transform parent, bool shown)
+    {
+        WidgetPanel widget = Panel(WidgetName.LevelSelectPanel.ToString(), parent, shown).gameObject.AddComponent<WidgetPanel>();
+        widget.Id = WidgetName.LevelSelectPanel;
+        Transform ui = widget.transform;
+        LevelSelect select = widget.gameObject.AddComponent<LevelSelect>();
+        select.pageSelect = Add<SelectType1>("Pages", ui);
+        select.pageSelect.content = Node("Content", select.pageSelect.transform).AddComponent<RectTransform>();
+        select.maker = Add<LevelListMaker>("Maker", ui);
+        select.maker.listParent = select.pageSelect.content;
+        Transform anchors = Node("Anchors", ui).transform;
+        select.anchorPosition = new List<GameObject>();
+        for (int i = 0; i < 10; i++)
+        {
+            GameObject anchor = Node("Anchor" + i, anchors);
+            anchor.AddComponent<RectTransform>().anchoredPosition = new Vector2(-400 + 200 * (i % 5), i < 5 ? 100 : -100);
+            select.anchorPosition.Add(anchor);
+        }
+
+        GameObject icon = Node("LevelIcon", select.maker.transform);
+        icon.AddComponent<RectTransform>();
+        LevelIcon level = icon.AddComponent<LevelIcon>();
+        level.levelNumText = Label("Number", icon.transform);
+        level.lockFlag = Node("Lock", icon.transform);
+        for (int i = 0; i < 3; i++)
+        {
+            level.stars.Add(Node("Star" + i, icon.transform));
+        }
+        for (int i = 0; i < 2; i++)
+        {
+            LevelRewardInfo reward = new LevelRewardInfo();
+            reward.rewardRoot = Node("Reward" + i, icon.transform);
+            reward.rewardImg = Add<Image>("Icon", reward.rewardRoot.transform);
+            reward.rewardText = Label("Text", reward.rewardRoot.transform);
+            level.rewardInfos.Add(reward);
+        }
+        icon.AddComponent<Button>().onClick.AddListener(level.OnClick);
+        icon.SetActive(false);
+        select.maker.iconPrefab = icon;
+
+        Add<Button>("Next", ui).onClick.AddListener(() => select.PageStep(1));
+        Add<Button>("Previous", ui).onClick.AddListener(() => select.PageStep(-1));
+        Add<Button>("Back", ui).onClick.AddListener(select.Back);
+        select.unlockAllLevels = Add<UnlockAllItems_Levels>("UnlockAllLevels", ui);
+        select.unlockAllLevels.unlockPanel = UnlockPanel("UnlockPanel", select.unlockAllLevels.transform);
+        select.unlockAllLevels.unlockItem = "levelUnlockAll".TryGetCustom<GameDataEditor.GDEUnLockItemData>();
+        return widget;
+    }
+
+    /// <summary>
+    /// The scene the help screen's Play opens: the level select on its own.
+    /// </summary>
+    static void BuildLevelSelect()
+    {
+        GameObject root = Root("LevelSelect");
+        LevelSelectPanel(root.transform, true);
+        root.SetActive(true);
+    }
+
+    /// <summary>
+    /// The reward popup WidgetManager makes on first use: three icon slots, the text, a close
+    /// button.
+    /// </summary>
+    static void RegisterModesPrefabs()
+    {
+        GameObject tip = Root("OutletsTipPanel");
+        ItemsTipW items = tip.AddComponent<ItemsTipW>();
+        for (int i = 0; i < 3; i++)
+        {
+            items.icons.Add(Add<Image>("Icon" + i, tip.transform));
+        }
+        items.infoText = Label("Info", tip.transform);
+        Add<Button>("Close", tip.transform).onClick.AddListener(items.OnClose);
+        EngineHost.RegisterPrefab("Widgets/OutletsTipPanel", tip);
+    }
+    #endregion
+
+    #region Cutscene
+    /// <summary>
+    /// The graduation cutscene of the ingame scene: the black overlay, the cutscene bars that the
+    /// "UIControl" tween shows, a HUD item that hides with the game UI, and the FinishSchool with its
+    /// student prefabs and one school point beside the school node of level 4: a camera with a
+    /// two-shot tween, 15 stand points facing the road and the LOD source.
+    /// </summary>
+    static FinishSchool AddFinishSchool(Transform root, CarParkUICtrl ui)
+    {
+        LPHintInfo.HintInfoManage hint = Add<LPHintInfo.HintInfoManage>("BlackEffect", ui.transform);
+        hint.blackImage = hint.gameObject.AddComponent<Image>();
+        hint.blackImage.color = new Color(0, 0, 0, 0);
+        Panel("UIControl", ui.transform).rootTarget = Node("CutsceneBars", ui.transform);
+        ui.peopleCountText.gameObject.AddComponent<HideUiSprite>();
+        FinishSchool school = Add<FinishSchool>("FinishSchool", root);
+        school.peopleload = school.gameObject.AddComponent<PeoplePrefabLoader>();
+        school.peopleload.peoplePrefabs = new DancePeople[] { Resources.Load<DancePeople>("People/Passenger") };
+        FinishSchoolAnimationPoint point = Add<FinishSchoolAnimationPoint>("SchoolPoint", school.transform);
+        point.transform.position = new Vector3(10, 0, 10);
+        point.targetCamera = Add<Camera>("SchoolCamera", point.transform);
+        point.targetCamera.enabled = false;
+        point.cameraTween = point.targetCamera.gameObject.AddComponent<LPCameraTween>();
+        for (int i = 0; i < 2; i++)
+        {
+            point.cameraTween.animList.Add(new LPCameraTween.CameraAnim { point = Point("Shot" + i, point.transform, 8 * i - 4, -6), time = 8 });
+        }
+        for (int i = 0; i < 15; i++)
+        {
+            point.studentPosition.Add(Point("Stand" + i, point.transform, i % 5 - 2, i / 5));
+        }
+        point.lodSourceObject = Node("LodSource", point.transform);
+        point.lodSourceObject.SetActive(false);
+        school.schoolPoints.Add(point);
+        return school;
+    }
+
+    /// <summary>
+    /// Level 4 opens with the graduation: a school node first in the mission, then level 1's
+    /// pick-up, drop-off and final point.
+    /// </summary>
+    static void RegisterSchoolLevel()
+    {
+        GameObject node = Root("SchoolNode");
+        node.AddComponent<InitLevelDataNode>();
+        EngineHost.RegisterPrefab("LevelNodes/SchoolNode", node);
+        string[] nodes = { "CarStart", "MissionNode", "GetOnBusNode", "GetOffBusNode", "FinalPoint" };
+        RegisterLevel(4, 4, Array.ConvertAll(nodes, n => (GameObject)Resources.Load("LevelNodes/" + n)));
+        Resources.Load<EasyPrefabNode>("Level/Level4").nodeDataList.Insert(2, NodeData("School", node, 1, 10, Ex("nodeName", "School")));
+    }
+    #endregion
+
+    #region FreeRide
+    /// <summary>
+    /// The free-ride part of the ingame HUD: the fuel panel (shown in free mode only), the figures
+    /// of the win panel that quitting shows, and the reward tables of the result panel.
+    /// </summary>
+    static void AddFreeRide(CarParkGameRule rule, CarParkUICtrl ui)
+    {
+        OiShowlPanel fuel = Add<OiShowlPanel>("Fuel", ui.transform);
+        fuel.pesentText = Label("Percent", fuel.transform);
+        fuel.pesentImage = fuel.gameObject.AddComponent<Image>();
+        fuel.remainText = Label("Refill", fuel.transform);
+        Button buy = Add<Button>("BuyFuel", fuel.transform);
+        buy.onClick.AddListener(fuel.OnBuyOil);
+        fuel.clickBtn = buy.gameObject;
+        ui.ObjectInFreeMode.Add(fuel.gameObject);
+
+        Transform win = ui.win.transform;
+        ui.starBonue = Label("CheckPointBonus", win);
+        ui.timeBonus = Label("TimeBonus", win);
+        ui.totalBonus = Label("TotalBonus", win);
+        ui.starInfo = Label("CheckPointCount", win);
+        Label("Reward", ui.starInfo.transform);
+        ui.timeInfo = Label("TimeInfo", win);
+        Label("Reward", ui.timeInfo.transform);
+
+        Transform result = ui.result.GetComponent<UITween>().rootTarget.transform;
+        ui.compareRootCareer = Node("Compare", result);
+        ui.rewardRootCareer = Node("Reward", result);
+        ui.watchAdItemCareer = Node("WatchAd", result);
+        ui.rewardBaseCareer = Reward("RewardBase", ui.compareRootCareer.transform);
+        ui.rewardAddCareer = Reward("RewardAdd", ui.compareRootCareer.transform);
+        ui.rewardGetCareer = Reward("RewardGet", ui.rewardRootCareer.transform);
+    }
+
+    /// <summary>
+    /// A checkpoint across the road at z: passing it posts "TriggerCheckPoint" once.
+    /// </summary>
+    public static GameObject CheckPoint(string name, Transform parent, float z)
+    {
+        GameObject point = Node(name, parent);
+        point.transform.localPosition = new Vector3(0, 0, z);
+        BoxCollider box = point.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(8, 6, 2);
+        point.AddComponent<MessageTrigger>().message = "TriggerCheckPoint";
+        return point;
+    }
+
+    /// <summary>
+    /// The free level (its start node at z -20), the checkpoint manager with checkpoints at z 30,
+    /// 60 and 90, and the fuel popup (refill with cash, an ad or a pass bought with real money).
+    /// </summary>
+    static void RegisterFreeRidePrefabs()
+    {
+        GameObject level = Root("Level_FreeMode");
+        level.AddComponent<EasyPrefabNode>().nodeDataList.Add(NodeData("CarStart", (GameObject)Resources.Load("LevelNodes/CarStart"), 0, -20));
+        EngineHost.RegisterPrefab("Level/Level_FreeMode", level);
+
+        GameObject manager = Root("FreeModeCheckPointManager");
+        manager.AddComponent<FreeModeCheckPointManager>();
+        for (int i = 0; i < 3; i++)
+        {
+            CheckPoint("CheckPoint" + i, manager.transform, 30 + 30 * i);
+        }
+        EngineHost.RegisterPrefab("Level/FreeModeCheckPointManager", manager);
+
+        GameObject popup = Root("OilAddCanvas");
+        Transform p = popup.transform;
+        OilAddCanvas canvas = popup.AddComponent<OilAddCanvas>();
+        canvas.cashMoneybuy = 100;
+        canvas.WatchReward = Add<RewardWatchAdButton>("WatchAd", p);
+        canvas.WatchReward.noAdFlag = Node("NoAd", canvas.WatchReward.transform);
+        canvas.WatchReward.gameObject.AddComponent<Button>().onClick.AddListener(canvas.WatchReward.OnClick);
+        canvas.watchADsMask = Node("Mask", canvas.WatchReward.transform);
+        Button cash = Add<Button>("Cash", p);
+        cash.onClick.AddListener(canvas.OnCashBuy);
+        canvas.cashBuyButtonMask = Node("Mask", cash.transform);
+        Button realMoney = Add<Button>("RealMoney", p);
+        realMoney.onClick.AddListener(canvas.OnRealMoneyBuy);
+        canvas.buyButtonMask = Node("Mask", realMoney.transform);
+        canvas.realMoneyText = Label("Price", realMoney.transform);
+        Button garage = Add<Button>("Garage", p);
+        garage.onClick.AddListener(canvas.OnGarage);
+        canvas.garageButton = garage.gameObject;
+        Add<Button>("Close", p).onClick.AddListener(canvas.OnClose);
+        canvas.remainTime_24Hour = Label("PassTime", p);
+        canvas.remainTime_OneLife = Label("RefillTime", p);
+        EngineHost.RegisterPrefab("OilAddCanvas", popup);
     }
     #endregion
 }

@@ -35,8 +35,7 @@ public class FinishSchool : MonoBehaviour
 
     }
     /// <summary>
-    /// Students are spawned only once; after AnimationEnd destroys them, isInit stays true, so a
-    /// later playback finds an empty list.
+    /// Students are spawned once per playback; AnimationEnd destroys them and clears isInit.
     /// </summary>
     public void InitLoadStudent()
     {
@@ -54,8 +53,7 @@ public class FinishSchool : MonoBehaviour
     }
    public Vector3 RandomRotationAngle(Vector3 rota)
     {
-        // Uses a fixed ±10 range rather than randomRotationValue.
-        return new Vector3(rota.x, UnityEngine.Random.Range(rota.y-10, rota.y+10), rota.z);
+        return new Vector3(rota.x, UnityEngine.Random.Range(rota.y-randomRotationValue, rota.y+randomRotationValue), rota.z);
     }
    
    public int nowPlayIndex = 0;
@@ -144,7 +142,7 @@ public class FinishSchool : MonoBehaviour
            // Delay grows with the index: student 4 starts somewhere between a random value in 0..3
            // and 5.5 seconds, staggering the walk-off.
            float delayTime = UnityEngine.Random.Range(UnityEngine.Random.Range(0,i), i+1.5f);
-           DOVirtual.DelayedCall(delayTime, nowStudents[i].WalkToForward);
+           DOVirtual.DelayedCall(delayTime, nowStudents[i].WalkToForward).SetId(this);
        }
        Debug.Log("播放走路动画  ==");
    }
@@ -157,11 +155,14 @@ public class FinishSchool : MonoBehaviour
    void AnimationEnd()
    {
        isPlay = false;
+       isInit = false;
        schoolPoints[nowPlayIndex].targetCamera.enabled = false;
        schoolPoints[nowPlayIndex].cameraTween.enabled = false;
        schoolPoints[nowPlayIndex].ToggleLodSouceObject(false);
        CarParkGameRule.single.ToggleSkipButton(false);
-       // Every spawned student is destroyed here, emptying the list the cutscene filled.
+       // Every spawned student is destroyed here, emptying the list the cutscene filled; walk-offs
+       // still due (after a skip) are dropped with them.
+       DOTween.Kill(this);
        while (nowStudents.Count > 0)
        {
            Destroy(nowStudents[0].gameObject);

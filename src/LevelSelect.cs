@@ -177,7 +177,7 @@ public class LevelSelect : MonoBehaviour
         {
             levelData.hadRewarded = true;
             rewardLevelIcon.SetRewardState(true);
-            OnRewardAnimation(rewardList[rewardListIndex], null);
+            OnRewardAnimation(rewardList[rewardListIndex], backAction);
         }
     }
 

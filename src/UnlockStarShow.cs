@@ -25,7 +25,7 @@ public class UnlockStarShow : MonoBehaviour
         {
             gameObject.SetActive(false);
         }
-        else if (GameConfiguration.GetNowUnLockStar() > GameConfiguration.NeedUnlockStar)
+        else if (GameConfiguration.GetNowUnLockStar() >= GameConfiguration.NeedUnlockStar)
         {
             GetComponentInChildren<UITween>().Show();
             ShowHintInfo.text = string.Empty;
@@ -49,7 +49,7 @@ public class UnlockStarShow : MonoBehaviour
     }
     public void ShowHint()
     {
-        if (GameConfiguration.GetNowUnLockStar() > GameConfiguration.NeedUnlockStar)
+        if (GameConfiguration.GetNowUnLockStar() >= GameConfiguration.NeedUnlockStar)
         {
             FreeModHit.ShowHit(FreeModeHasUnlockTipString(), 2);
         }

@@ -51,14 +51,16 @@ public class WorldTests : GameTest
         LanvozaDayTimeSystem clock = LanvozaDayTimeSystem.GetSington();
         DayNightItem lights = Find<DayNightItem>();
         Material building = Find<BuildLightmapDayTimeHandle>().buildMaterials[0];
+        // The scene opens at 17.8 h: night falls at 18.
         Assert.True(lights.dayItem[0].activeSelf && !lights.nightItem[0].activeSelf);
-        clock.hoursPerSecond = 20;
-        Run(0.5f);
-        Assert.Equal(22, clock.nowTime, 0);
+        Run(2);
         Assert.True(lights.nightItem[0].activeSelf && !lights.dayItem[0].activeSelf);
         Assert.Equal(1, building.GetFloat("_LightValue"));
-        Run(0.6f);
-        Assert.Equal(10, clock.nowTime, 0);
+        clock.hoursPerSecond = 20;
+        Run(0.5f);
+        Assert.Equal(4, clock.nowTime, 0);
+        Assert.True(lights.nightItem[0].activeSelf);
+        Run(0.3f);
         Assert.True(lights.dayItem[0].activeSelf && !lights.nightItem[0].activeSelf);
         Assert.Equal(0, building.GetFloat("_LightValue"));
     }

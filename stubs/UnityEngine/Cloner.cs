@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Pose? pose)
+        internal static Object Clone(Object original, Transform parent, Pose? pose)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
@@ -25,22 +25,13 @@ namespace UnityEngine
                 if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, map);
             Transform t = root.transform;
             if (pose.HasValue) { t.m_LocalPosition = pose.Value.position; t.m_LocalRotation = pose.Value.rotation; }
-            if (parent != null)
-            {
-                Vector3 pos = t.m_LocalPosition, scale = t.m_LocalScale;
-                Quaternion rot = t.m_LocalRotation;
-                t.m_Parent = parent; parent.children.Add(t);
-                root.isAsset = false;
-                if (pose.HasValue || worldStays) { t.position = pos; t.rotation = rot; }
-                if (worldStays) t.localScale = Vector3.Scale(scale, Inv(parent.lossyScale));
-            }
+            if (parent != null) { t.m_Parent = parent; parent.children.Add(t); }
             Register(root);
             if (root.Live) Engine.ActivityChanged(root, true);
             object copy;
             map.TryGetValue(original, out copy);
             return (Object)copy;
         }
-        static Vector3 Inv(Vector3 s) { return new Vector3(s.x == 0 ? 0 : 1 / s.x, s.y == 0 ? 0 : 1 / s.y, s.z == 0 ? 0 : 1 / s.z); }
 
         static void Register(GameObject go)
         {

@@ -178,31 +178,24 @@ namespace UnityEngine
             {
                 Time.Advance(dt);
                 Input.BeginFrame();
-                foreach (MonoBehaviour m in Behaviours()) if (m.started && m.isActiveAndEnabled) Message(m, "FixedUpdate", null);
                 Physics.Step();
                 List<MonoBehaviour> ms = Behaviours();
                 foreach (MonoBehaviour m in ms)
                     if (!m.started && m.isActiveAndEnabled) { m.started = true; Message(m, "Start", null); }
                 foreach (MonoBehaviour m in ms) if (m.started && m.isActiveAndEnabled) Message(m, "Update", null);
                 foreach (MonoBehaviour m in ms) if (m.started && m.isActiveAndEnabled) Message(m, "LateUpdate", null);
-                RunCoroutines(false);
+                foreach (MonoBehaviour m in Behaviours())
+                    foreach (Coroutine c in m.coroutines.ToArray())
+                        if (!c.done && c.Ready && m.gameObject.Live) c.Advance();
                 foreach (GameObject go in objects.ToArray())
                     foreach (Component c in go.components.ToArray())
                         if (c is MonoBehaviour && ((MonoBehaviour)c).invokes.Count > 0) ((MonoBehaviour)c).RunTimers();
                 EngineHost.Tick(Time.deltaTime, Time.unscaledDeltaTime);
-                RunCoroutines(true);
                 foreach (KeyValuePair<Object, float> d in pendingDestroy.ToArray())
                     if (d.Value <= Time.time) { pendingDestroy.Remove(d); DestroyNow(d.Key); }
             }
             finally { inStep = false; }
             if (pendingLoad != null) { string s = pendingLoad; pendingLoad = null; LoadNow(s, pendingAdditive); }
-        }
-
-        static void RunCoroutines(bool endOfFrame)
-        {
-            foreach (MonoBehaviour m in Behaviours())
-                foreach (Coroutine c in m.coroutines.ToArray())
-                    if (!c.done && c.endOfFrame == endOfFrame && (endOfFrame || c.Ready) && m.gameObject.Live) c.Advance();
         }
 
         // ---- scenes ----

@@ -12,7 +12,6 @@ namespace UnityEngine
         // Called by Reset so other stand-ins can clear their static state.
         public static event Action Resetting;
         public static bool QuitRequested { get; internal set; }
-        public static int Frame { get { return Time.frameCount; } }
 
         public static void Reset() { Reset(false); }
         public static void Reset(bool forgetScenesAndPrefabs)

@@ -6,16 +6,10 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> queued = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        public static Vector3 mousePosition;
-        public static int touchCount { get { return 0; } }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKey(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
-        public static float GetAxis(string axisName) { return 0f; }
 
         internal static void Press(KeyCode key) { queued.Add(key); }
         // Keys pressed by the host are down during the next frame and up in the frame after.

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Bounds, Random, AnimationCurve/Keyframe, Gizmos, Resources, TextAsset and ScriptableObject.
+// Stand-in for Unity's Bounds, Random, AnimationCurve/Keyframe, Gizmos, Resources and TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,7 +28,6 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random(0);
         public static void InitState(int seed) { rng = new System.Random(seed); }
-        public static float value { get { return (float)rng.NextDouble(); } }
         // Float range includes both ends; int range excludes the max.
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
@@ -47,7 +46,6 @@ namespace UnityEngine
     {
         public Keyframe[] keys;
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-        public int length { get { return keys.Length; } }
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
@@ -79,12 +77,6 @@ namespace UnityEngine
         internal TextAsset(byte[] data) { this.data = data; }
         public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
         public byte[] bytes { get { return data; } }
-    }
-
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-        public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
     }
 
     public static class Resources

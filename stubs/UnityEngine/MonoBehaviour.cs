@@ -23,18 +23,8 @@ namespace UnityEngine
             c.Advance();
             return c;
         }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            IEnumerator e = Engine.Call(this, methodName, value) as IEnumerator;
-            if (e == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            Coroutine c = StartCoroutine(e);
-            if (c != null) c.methodName = methodName;
-            return c;
-        }
         public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.ToArray()) if (c.Runs(routine)) c.Stop(); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-        public void StopCoroutine(string methodName) { foreach (Coroutine c in coroutines.ToArray()) if (c.methodName == methodName) c.Stop(); }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) c.Stop(); }
 
         public void Invoke(string methodName, float time) { invokes.Add(new InvokeTimer(methodName, Time.time + time, -1)); }

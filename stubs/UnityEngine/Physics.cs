@@ -64,9 +64,8 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity;
-        public bool isKinematic, useGravity = true;
-        public float mass = 1f;
+        public Vector3 velocity;
+        public bool isKinematic;
     }
 
     public struct RaycastHit
@@ -75,13 +74,6 @@ namespace UnityEngine
         public float distance;
         public Collider collider;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-    }
-
-    public struct Ray
-    {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
 
     [Serializable]
@@ -95,7 +87,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~4;
+        const int DefaultRaycastLayers = ~4;
         static HashSet<KeyValuePair<BoxCollider, BoxCollider>> overlaps = new HashSet<KeyValuePair<BoxCollider, BoxCollider>>();
 
         static List<BoxCollider> Boxes()
@@ -105,14 +97,9 @@ namespace UnityEngine
             return l;
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(origin, direction, out h); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
         {
             return Raycast(origin, direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-        }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
         }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
@@ -129,23 +116,19 @@ namespace UnityEngine
             }
             return hitInfo.collider != null;
         }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
-        {
-            return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
-        }
 
         // Once a frame: OnTriggerEnter/OnTriggerExit for box overlaps with a trigger and a Rigidbody on either side.
         internal static void Step()
         {
             List<BoxCollider> boxes = Boxes();
+            Rigidbody[] rbs = boxes.ConvertAll(x => x.attachedRigidbody).ToArray();
+            Bounds[] bs = boxes.ConvertAll(x => x.bounds).ToArray();
             HashSet<KeyValuePair<BoxCollider, BoxCollider>> now = new HashSet<KeyValuePair<BoxCollider, BoxCollider>>();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
                 {
-                    BoxCollider a = boxes[i], b = boxes[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if (!(a.isTrigger || b.isTrigger) || (ra == null && rb == null) || ra == rb) continue;
-                    if (a.bounds.Intersects(b.bounds)) now.Add(new KeyValuePair<BoxCollider, BoxCollider>(a, b));
+                    if (!(boxes[i].isTrigger || boxes[j].isTrigger) || (rbs[i] == null && rbs[j] == null) || rbs[i] == rbs[j]) continue;
+                    if (bs[i].Intersects(bs[j])) now.Add(new KeyValuePair<BoxCollider, BoxCollider>(boxes[i], boxes[j]));
                 }
             foreach (KeyValuePair<BoxCollider, BoxCollider> p in overlaps)
                 if (!now.Contains(p) && boxes.Contains(p.Key) && boxes.Contains(p.Value)) Notify(p, "OnTriggerExit");

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Time, Debug, PlayerPrefs, Application and Screen.
+// Stand-in for Unity's Time, Debug, PlayerPrefs and Application.
 using System;
 using System.Collections.Generic;
 
@@ -11,11 +11,8 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time; } }
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
         public static float timeScale = 1f;
-        public static float fixedDeltaTime = 0.02f;
-        public static float fixedTime { get { return time; } }
 
         internal static void Advance(float dt)
         {
@@ -26,7 +23,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0;
-            frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f;
+            frameCount = 0; timeScale = 1f;
         }
     }
 
@@ -34,16 +31,9 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { EngineHost.ReportException(exception); }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 
     public static class PlayerPrefs
@@ -69,44 +59,8 @@ namespace UnityEngine
         public static string loadedLevelName { get; internal set; }
         public static int loadedLevel { get; internal set; }
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android; } }
-        public static RuntimePlatform platform = RuntimePlatform.Android;
-        public static int targetFrameRate = -1;
-        public static bool runInBackground;
-        public static string persistentDataPath { get { return System.IO.Path.Combine(AppContext.BaseDirectory, "persistent"); } }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static void LoadLevel(string name) { Engine.Load(name, false); }
-        public static void LoadLevel(int index) { LoadByIndex(index, false); }
         public static void LoadLevelAdditive(string name) { Engine.Load(name, true); }
-        public static void LoadLevelAdditive(int index) { LoadByIndex(index, true); }
-        static void LoadByIndex(int index, bool additive)
-        {
-            if (index < 0 || index >= Engine.sceneOrder.Count) Debug.LogError("Scene " + index + " couldn't be loaded.");
-            else Engine.Load(Engine.sceneOrder[index], additive);
-        }
-        public static AsyncOperation LoadLevelAsync(string name) { return new AsyncOperation(() => Engine.Load(name, false)); }
-        public static AsyncOperation LoadLevelAdditiveAsync(string name) { return new AsyncOperation(() => Engine.Load(name, true)); }
         public static void Quit() { EngineHost.QuitRequested = true; }
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-    }
-
-    public enum RuntimePlatform { WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
-
-    // Done after one frame: the level is loaded when the frame that follows its start ends.
-    public class AsyncOperation : YieldInstruction
-    {
-        internal readonly int doneFrame = Time.frameCount + 1;
-        internal AsyncOperation(Action start) { start(); }
-        public bool isDone { get { return Time.frameCount >= doneFrame; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
-    }
-
-    public static class Screen
-    {
-        public static int width = 1280, height = 720;
-        public static float dpi = 160;
-        public static int sleepTimeout;
     }
 }
