@@ -22,6 +22,7 @@ public static class Scenes
         EngineHost.RegisterScene("ingame", BuildIngame);
         EngineHost.RegisterScene("CityScene", BuildCityScene);
         EngineHost.RegisterScene("Quit", BuildQuit);
+        RegisterGuidePrefab();
         RegisterLevelPrefabs();
         RegisterSchoolLevel();
         EngineHost.RegisterScene("LevelSelect", BuildLevelSelect);
@@ -505,6 +506,7 @@ public static class Scenes
         data.Add(NodeData("Mission", nodes[1], 0, 0, Ex("nodeName", "Mission"), Ex("isParent", true)));
         data.Add(NodeData("PickUp", nodes[2], 1, 40, Ex("nodeName", "PickUp"), Ex("waitPeopleCount", people)));
         data.Add(NodeData("DropOff", nodes[3], 1, 100, Ex("nodeName", "DropOff"), Ex("peopleNumber", people)));
+        data.Add(NodeData("Guide", (GameObject)Resources.Load("LevelNodes/GuideNode"), 1, 125, Ex("nodeName", "Guide")));
         data.Add(NodeData("FinalPoint", nodes[4], 0, 150));
         EngineHost.RegisterPrefab("Level/Level" + n, level);
     }
@@ -1102,6 +1104,25 @@ public static class Scenes
         canvas.remainTime_24Hour = Label("PassTime", p);
         canvas.remainTime_OneLife = Label("RefillTime", p);
         EngineHost.RegisterPrefab("OilAddCanvas", popup);
+    }
+    #endregion
+
+    #region Guide
+    /// <summary>
+    /// A guide ring across the road: the mission node after the drop-off, so it runs from then on
+    /// and passing it makes its effect and plays "Checkpoint" once.
+    /// </summary>
+    static void RegisterGuidePrefab()
+    {
+        GameObject effect = Root("GuideEffect");
+        EngineHost.RegisterPrefab("Effects/GuideEffect", effect);
+        GameObject guide = Root("GuideNode");
+        guide.AddComponent<MissionNode>();
+        guide.AddComponent<GuideNodeReward>().eatEffect = effect;
+        BoxCollider box = guide.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(8, 6, 2);
+        EngineHost.RegisterPrefab("LevelNodes/GuideNode", guide);
     }
     #endregion
 }

@@ -128,7 +128,7 @@ public class BusRoadInfo : MonoBehaviour
                 p.doorIndex = seats[i].getOffDoorIndex;
                 // From the seat out of the door, then to a spot at the stop.
                 List<Transform> path = new List<Transform>(seats[i].getOffPath);
-                path.Add(node.peoplePositions.RandomGetOutPosition());
+                path.Add(node.peoplePositions.RandomGetInPosition());
                 p.WalkToTarget(path, DancePeople.WalkingState.GetOff, walkInterval * i);
                 node.getOutList.Add(p);
                 walkers.Add(p);

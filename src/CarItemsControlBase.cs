@@ -10,14 +10,21 @@ public abstract class CarItemsControlBase : ScrollerControlBaseDelegate
     public CarItemsView.ItemType type;
 
     /// <summary>
-    /// The items of Garage._instance's selected car.
+    /// The paints or wheels of Garage._instance's selected car, as type says.
     /// </summary>
-    protected abstract List<GDEItemData> GetItems();
+    List<GDEItemData> GetItems()
+    {
+        GDECarData car = Garage._instance.GetNowCar();
+        return type == CarItemsView.ItemType.paint ? car.paint_list : car.wheel_list;
+    }
 
     /// <summary>
     /// Index of the equipped item, where the list opens.
     /// </summary>
-    protected abstract int GetNowItemIndex();
+    int GetNowItemIndex()
+    {
+        return type == CarItemsView.ItemType.paint ? Garage._instance.GetNowPaintNumber() : Garage._instance.GetNowWheelNumber();
+    }
 
     void Start()
     {

@@ -13,7 +13,7 @@ public class FirstPurchaseSingleton
     public bool CheckButtonState()
     {
         GDEUnLockItemData item;
-        return GDEDataManager.DataDictionary.TryGetCustom(GDEUnLockItemDataKeys.removead_FirstPurchase.ToString(), out item)
+        return GDEUnLockItemDataKeys.removead_FirstPurchase.ToString().TryGetCustom(out item)
             && Main.CheckUnlockItemsAvailable(item);
     }
 }

@@ -9,9 +9,4 @@ public class PeoplePositions : MonoBehaviour
     {
         return transform.GetChild(Random.Range(0, transform.childCount));
     }
-
-    public Transform RandomGetOutPosition()
-    {
-        return transform.GetChild(Random.Range(0, transform.childCount));
-    }
 }

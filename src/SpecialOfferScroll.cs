@@ -9,20 +9,15 @@ using UnityEngine;
 /// </summary>
 public class SpecialOfferScroll : WidgetPanel
 {
-    static SpecialOfferScroll instance;
-
     /// <summary>
     /// Set when WidgetManager first takes the page in, so it exists while the page is hidden.
     /// </summary>
-    public static SpecialOfferScroll Instance
-    {
-        get { return instance; }
-    }
+    public static SpecialOfferScroll Instance;
 
     public override void Init()
     {
         base.Init();
-        instance = this;
+        Instance = this;
     }
 
     /// <summary>

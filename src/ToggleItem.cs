@@ -11,30 +11,7 @@ public class ToggleItem : MonoBehaviour
     {
         for (int i = 0; i < items.Length; i++)
         {
-            items[i].Toggle(show, withoutTween);
-        }
-    }
-
-    public void Toggle(bool show, bool withoutTween)
-    {
-        if (withoutTween)
-        {
-            if (show)
-            {
-                SetToShowValue();
-            }
-            else
-            {
-                SetToHideValue();
-            }
-        }
-        else if (show)
-        {
-            GetComponent<UITween>().Show();
-        }
-        else
-        {
-            GetComponent<UITween>().Hide();
+            UITween.ToggleToState(show, true, withoutTween, items[i].GetComponent<UITween>());
         }
     }
 

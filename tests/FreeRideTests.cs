@@ -25,12 +25,6 @@ public class FreeRideTests : GameTest
         }
     }
 
-    static void Press(GameObject button)
-    {
-        button.GetComponent<Button>().onClick.Invoke();
-        Run(0.5f);
-    }
-
     [Fact]
     public void FreeRideFromCoverCountsCheckpointsAndQuitShowsResult()
     {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine stand-in is one global world: tests run one at a time.
@@ -25,6 +26,20 @@ public abstract class GameTest
     {
         Application.LoadLevel(scene);
         EngineHost.Run(seconds);
+    }
+
+    /// <summary>The player's money in the user record.</summary>
+    protected static int Money
+    {
+        get { return Main.Sington().GetUserData().money; }
+        set { Main.Sington().GetUserData().money = value; }
+    }
+
+    /// <summary>Clicks the button on the object, as the player does, and lets it act.</summary>
+    protected static void Press(GameObject button)
+    {
+        button.GetComponent<Button>().onClick.Invoke();
+        Run(0.5f);
     }
 
     /// <summary>Steps frames and requires that no script threw.</summary>

@@ -17,18 +17,6 @@ public class GarageTests : GameTest
         return Garage._instance;
     }
 
-    static int Money
-    {
-        get { return Main.Sington().GetUserData().money; }
-        set { Main.Sington().GetUserData().money = value; }
-    }
-
-    static void Press(GameObject button)
-    {
-        button.GetComponent<Button>().onClick.Invoke();
-        Run(0.5f);
-    }
-
     static void Step(Garage garage, int offset)
     {
         garage.ChangeCarByStepOffset(offset);

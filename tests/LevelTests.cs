@@ -47,7 +47,6 @@ public class LevelTests : GameTest
         Run(5);
     }
 
-    static int Money { get { return Main.Sington().GetUserData().money; } }
     static GDELevelDataData Level(int n) { return Main.Sington().GetNowLevelData(n); }
 
     [Fact]

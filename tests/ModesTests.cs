@@ -14,18 +14,6 @@ public class ModesTests : GameTest
         ModeSelect.isFirstShowUp = true;
     }
 
-    static int Money
-    {
-        get { return Main.Sington().GetUserData().money; }
-        set { Main.Sington().GetUserData().money = value; }
-    }
-
-    static void Press(GameObject button)
-    {
-        button.GetComponent<Button>().onClick.Invoke();
-        Run(0.5f);
-    }
-
     static ModeSelect OpenModes()
     {
         Load("Garage");

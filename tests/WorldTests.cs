@@ -297,4 +297,85 @@ public class WorldTests : GameTest
         Run(0.1f);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<BuildLightmapDayTimeHandle>());
     }
+
+    static int Count(string sound)
+    {
+        return MasterAudio.SoundsPlayed.FindAll(s => s == sound).Count;
+    }
+
+    /// <summary>Puts a root with a Rigidbody and a box on z for one frame, then takes it away.</summary>
+    static void Pass(GameObject body, float z)
+    {
+        body.transform.position = new Vector3(0, 0, z);
+        EngineHost.Step();
+        body.transform.position = new Vector3(0, 0, -500);
+        EngineHost.Step();
+    }
+
+    [Fact]
+    public void MessageTriggersAndTheGuideNodeFireOnceForThePlayersBusOnly()
+    {
+        Load("ingame", 1);
+        CarParkGameRule rule = CarParkGameRule.single;
+        Transform bus = rule.userCar.transform;
+        int money = Main.Sington().GetUserData().money;
+        Scenes.CheckPoint("CheckPoint", null, 20);
+        // An NPC car's ParkCube and a trigger of the player count for neither.
+        GameObject npc = new GameObject("NPC");
+        npc.AddComponent<Rigidbody>();
+        Scenes.Node("ParkCube", npc.transform).AddComponent<BoxCollider>();
+        GameObject sensor = new GameObject("Sensor");
+        sensor.tag = "Player";
+        sensor.AddComponent<Rigidbody>();
+        sensor.AddComponent<BoxCollider>().isTrigger = true;
+        Pass(npc, 20);
+        Pass(sensor, 20);
+        Assert.Equal(money, Main.Sington().GetUserData().money);
+
+        // Driven through twice, the checkpoint pays once.
+        rule.EngineClicked();
+        Run(1.5f);
+        Program.DriveTo(25);
+        bus.position = new Vector3(0, 0, 10);
+        EngineHost.Step();
+        Program.DriveTo(25);
+        Assert.Equal(money + Main.Sington().GetUserData().normalCheckPointReward, Main.Sington().GetUserData().money);
+
+        // The guide runs after the drop-off and pays once: a second ParkCube entry does nothing.
+        foreach (float z in new float[] { 40, 100 })
+        {
+            OpenDoorAt(z);
+            Until(() => rule.closeDoorButton.gameObject.activeSelf);
+            rule.CloseButtonCliced();
+            Run(0.5f);
+        }
+        Assert.Equal("Guide--Running...", Find<GuideNodeReward>().name);
+        Pass(npc, 125);
+        Assert.Equal(0, Count("Checkpoint"));
+        Program.DriveTo(135);
+        bus.position = new Vector3(0, 0, 115);
+        EngineHost.Step();
+        Program.DriveTo(135);
+        Assert.Equal(1, Count("Checkpoint"));
+        Assert.Single(Array.FindAll(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == "GuideEffect(Clone)"));
+
+        // The final point wins once, though the bus's box and then its ParkCube enter it.
+        Program.DriveTo(150);
+        bus.position = new Vector3(0, 0, 150);
+        Run(5);
+        Assert.True(rule.isWin && rule.uiCtrl.win.activeSelf);
+        Assert.Equal(1, Count("LevelComplete"));
+    }
+
+    [Fact]
+    public void HudSpritesHideAndShowWithTheGameUi()
+    {
+        Load("ingame");
+        CarParkUICtrl ui = CarParkGameRule.single.uiCtrl;
+        Assert.Equal(new[] { ui.peopleCountText.gameObject }, ui.gameUIControl);
+        ui.HideGameUI();
+        Assert.False(ui.peopleCountText.gameObject.activeSelf);
+        ui.ShowGameUI();
+        Assert.True(ui.peopleCountText.gameObject.activeSelf);
+    }
 }

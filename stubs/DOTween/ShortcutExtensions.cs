@@ -21,9 +21,9 @@ namespace DG.Tweening
         }
 
         // Euler tween; Fast turns each axis the short way round (270 degrees away turns -90).
-        static Tweener Rot(Transform t, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration, RotateMode mode)
+        static Tweener Rot(Transform t, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration)
         {
-            return V3(t, get, set, end, duration, mode != RotateMode.Fast ? (Func<Vector3, Vector3>)null : from =>
+            return V3(t, get, set, end, duration, from =>
                 from + new Vector3(Mathf.DeltaAngle(from.x, end.x), Mathf.DeltaAngle(from.y, end.y), Mathf.DeltaAngle(from.z, end.z)));
         }
 
@@ -44,12 +44,12 @@ namespace DG.Tweening
 
         public static Tweener DORotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            return Rot(t, () => t.eulerAngles, v => t.eulerAngles = v, endValue, duration, mode);
+            return Rot(t, () => t.eulerAngles, v => t.eulerAngles = v, endValue, duration);
         }
 
         public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            return Rot(t, () => t.localEulerAngles, v => t.localEulerAngles = v, endValue, duration, mode);
+            return Rot(t, () => t.localEulerAngles, v => t.localEulerAngles = v, endValue, duration);
         }
 
         public static Tweener DOAnchorPos3D(this RectTransform t, Vector3 endValue, float duration, bool snapping = false)

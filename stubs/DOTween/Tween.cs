@@ -11,7 +11,7 @@ namespace DG.Tweening
 
     public enum LoopType { Restart, Yoyo, Incremental }
 
-    public enum RotateMode { Fast, FastBeyond360 }
+    public enum RotateMode { Fast }
 
     public abstract class Tween
     {

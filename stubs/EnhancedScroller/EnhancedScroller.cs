@@ -86,7 +86,6 @@ namespace EnhancedUI.EnhancedScroller
         {
             foreach (var cell in activeCellViews)
             {
-                cell.active = false;
                 cell.gameObject.SetActive(false);
                 recycled.Add(cell);
             }
@@ -97,9 +96,6 @@ namespace EnhancedUI.EnhancedScroller
                 int dataIndex = Loop ? ((i % n) + n) % n : i;
                 if (dataIndex < 0 || dataIndex >= n) continue;
                 var cell = Delegate.GetCellView(this, dataIndex, i - first);
-                cell.dataIndex = dataIndex;
-                cell.cellIndex = i - first;
-                cell.active = true;
                 cell.transform.SetParent(transform, false);
                 cell.transform.SetAsLastSibling();
                 cell.gameObject.SetActive(true);

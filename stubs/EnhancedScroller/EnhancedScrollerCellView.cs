@@ -6,9 +6,6 @@ namespace EnhancedUI.EnhancedScroller
     public class EnhancedScrollerCellView : MonoBehaviour
     {
         public string cellIdentifier;
-        public int cellIndex;
-        public int dataIndex;
-        public bool active;
 
         // Called by EnhancedScroller.RefreshActive; a cell view overrides it to redraw its data.
         public virtual void RefreshCellView()

@@ -6,7 +6,6 @@ namespace DarkTonic.MasterAudio
     public static class MasterAudio
     {
         public static readonly List<string> SoundsPlayed = new List<string>();
-        public static readonly List<string> SoundsStopped = new List<string>();
         public static string CurrentPlaylist;
         public static string CurrentClip;
         static float? playlistMasterVolume;
@@ -16,7 +15,6 @@ namespace DarkTonic.MasterAudio
             UnityEngine.EngineHost.Resetting += () =>
             {
                 SoundsPlayed.Clear();
-                SoundsStopped.Clear();
                 CurrentPlaylist = CurrentClip = null;
                 playlistMasterVolume = null;
             };
@@ -34,9 +32,9 @@ namespace DarkTonic.MasterAudio
             SoundsPlayed.Add(sType);
         }
 
+        // Sounds are only recorded as played; there is nothing to stop.
         public static void StopAllOfSound(string sType)
         {
-            SoundsStopped.Add(sType);
         }
 
         public static void StartPlaylist(string playlistControllerName, string playlistName)

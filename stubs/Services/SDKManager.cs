@@ -11,7 +11,6 @@ public class SDKManager : MonoBehaviour
     // Set only by a test that wants a rewarded ad to be available.
     public bool rewardAdReady;
     public List<string> billRequests = new List<string>();
-    public bool bannerClosed, interstitialClosed;
 
     public static SDKManager Instance()
     {
@@ -49,13 +48,12 @@ public class SDKManager : MonoBehaviour
         if (rewardAdReady) target.OnRewardAdCompleted();
     }
 
+    // There are no ads to close.
     public void CloseAdMobeBannerAllTheTime()
     {
-        bannerClosed = true;
     }
 
     public void CloseAdMobeInterstitialAllTheTime()
     {
-        interstitialClosed = true;
     }
 }

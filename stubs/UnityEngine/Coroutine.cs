@@ -17,14 +17,12 @@ namespace UnityEngine
     {
         readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        readonly IEnumerator first;
         internal bool done;
         float waitUntil = float.MinValue;
         int minFrame;
         Coroutine waitFor;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; first = routine; stack.Push(routine); }
-        internal bool Runs(IEnumerator e) { return first == e || stack.Contains(e); }
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
         internal void Stop() { done = true; owner.coroutines.Remove(this); }
 
         // Resumes in a later frame, once its wait is over.

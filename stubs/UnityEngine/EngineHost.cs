@@ -13,11 +13,9 @@ namespace UnityEngine
         public static event Action Resetting;
         public static bool QuitRequested { get; internal set; }
 
-        public static void Reset() { Reset(false); }
-        public static void Reset(bool forgetScenesAndPrefabs)
+        public static void Reset()
         {
             Engine.Clear();
-            if (forgetScenesAndPrefabs) { Engine.scenes.Clear(); Engine.sceneOrder.Clear(); Engine.prefabs.Clear(); }
             PlayerPrefs.DeleteAll();
             Time.Reset();
             Input.Reset();
@@ -56,7 +54,6 @@ namespace UnityEngine
             for (float t = 0; t < seconds - 1e-4f; t += 1f / 60f) Engine.Step(1f / 60f);
         }
         public static void PressKey(KeyCode key) { Input.Press(key); }
-        public static void Seed(int seed) { Random.InitState(seed); }
 
         public static void ReportException(Exception e)
         {

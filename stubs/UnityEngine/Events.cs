@@ -6,17 +6,12 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     // Listeners live in a serialized list so Instantiate copies them and rebinds them to the copy.
     [Serializable]
     public abstract class UnityEventBase
     {
         [SerializeField] protected List<Delegate> m_Calls = new List<Delegate>();
-
-        public void RemoveAllListeners() { m_Calls.Clear(); }
 
         // A listener that throws is logged and the others still run.
         protected void Run<D>(Action<D> call) where D : Delegate
@@ -33,7 +28,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
         public void Invoke() { Run<UnityAction>(a => a()); }
     }
 
@@ -41,7 +35,6 @@ namespace UnityEngine.Events
     public abstract class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
         public void Invoke(T0 arg0) { Run<UnityAction<T0>>(a => a(arg0)); }
     }
 }

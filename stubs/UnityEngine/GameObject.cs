@@ -90,7 +90,6 @@ namespace UnityEngine
             return l.Count > 0 ? l[0] : null;
         }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Collect(type, true, includeInactive, true).ToArray(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return Collect(typeof(T), true, includeInactive, true).ConvertAll(c => (T)(object)c).ToArray();
@@ -127,46 +126,21 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             if (!Engine.Send(this, methodName, value, true) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool got = false;
             for (Transform t = m_Transform; t != null; t = t.parent) got |= Engine.Send(t.gameObject, methodName, value, true);
             if (!got && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            if (!Broadcast(methodName, value) && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-        bool Broadcast(string methodName, object value)
-        {
-            if (!activeInHierarchy) return false;
-            bool got = Engine.Send(this, methodName, value, true);
-            foreach (Transform ch in m_Transform.children.ToArray()) got |= ch.gameObject.Broadcast(methodName, value);
-            return got;
-        }
 
         public static GameObject Find(string name)
         {
-            foreach (GameObject go in Engine.objects.ToArray())
-            {
-                if (!go.activeInHierarchy || go.destroyed) continue;
-                if (name.IndexOf('/') < 0) { if (go.name == name) return go; }
-                else if (go.transform.parent == null)
-                {
-                    Transform t = go.transform.FindPath(name.TrimStart('/'), true);
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-            }
-            return null;
+            return Engine.objects.Find(go => go.name == name && go.activeInHierarchy && !go.destroyed);
         }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {

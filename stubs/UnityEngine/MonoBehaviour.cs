@@ -1,4 +1,4 @@
-// Stand-in for Unity's MonoBehaviour: coroutines, Invoke timers and print.
+// Stand-in for Unity's MonoBehaviour: coroutines and Invoke timers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,8 +23,6 @@ namespace UnityEngine
             c.Advance();
             return c;
         }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.ToArray()) if (c.Runs(routine)) c.Stop(); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) c.Stop(); }
 
         public void Invoke(string methodName, float time) { invokes.Add(new InvokeTimer(methodName, Time.time + time, -1)); }
@@ -34,10 +32,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() { invokes.Clear(); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-        public bool IsInvoking() { return invokes.Count > 0; }
-        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
 
         internal void RunTimers()
         {

@@ -1,12 +1,7 @@
-// Stand-in for Unity's UnityEngine.Serialization: the FormerlySerializedAs rename attribute.
+// Stand-in for Unity's UnityEngine.Serialization, the namespace IWidget imports; no field uses its rename attribute.
 using System;
 
 namespace UnityEngine.Serialization
 {
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class FormerlySerializedAsAttribute : Attribute
-    {
-        public string oldName { get; private set; }
-        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
-    }
+    public class FormerlySerializedAsAttribute : Attribute { }
 }

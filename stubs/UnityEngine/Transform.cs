@@ -1,10 +1,9 @@
 // Stand-in for Unity's Transform: hierarchy and real position/rotation/scale math.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 m_LocalPosition = Vector3.zero, m_LocalScale = Vector3.one;
         internal Quaternion m_LocalRotation = Quaternion.identity;
@@ -44,7 +43,6 @@ namespace UnityEngine
         }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
@@ -56,16 +54,9 @@ namespace UnityEngine
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
-        public void Translate(Vector3 t, Space relativeTo = Space.Self) { position += relativeTo == Space.Self ? TransformDirection(t) : t; }
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
-
-        public void Rotate(Vector3 euler, Space relativeTo = Space.Self)
-        {
-            Quaternion q = Quaternion.Euler(euler);
-            if (relativeTo == Space.Self) localRotation = m_LocalRotation * q;
-            else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
+        // In the transform's own space, as Unity does by default.
+        public void Translate(float x, float y, float z) { position += TransformDirection(new Vector3(x, y, z)); }
+        public void Rotate(float x, float y, float z) { localRotation = m_LocalRotation * Quaternion.Euler(x, y, z); }
         public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 worldPosition)
         {
@@ -106,24 +97,14 @@ namespace UnityEngine
         }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
-        public Transform Find(string path) { return FindPath(path, false); }
-        public Transform FindChild(string path) { return FindPath(path, false); }
-        internal Transform FindPath(string path, bool matchSelf)
+        // The child of that name, or the descendant down a path of names ("a/b").
+        public Transform Find(string path)
         {
-            string[] parts = path.Split('/');
             Transform t = this;
-            for (int i = 0; i < parts.Length && t != null; i++)
-            {
-                if (i == 0 && matchSelf) { if (t.name != parts[0]) return null; continue; }
-                Transform next = null;
-                foreach (Transform c in t.children) if (c.name == parts[i]) { next = c; break; }
-                t = next;
-            }
+            foreach (string part in path.Split('/')) if (t != null) t = t.children.Find(c => c.name == part);
             return t;
         }
+        public Transform FindChild(string path) { return Find(path); }
 
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
-
-    public enum Space { World = 0, Self = 1 }
 }

@@ -24,13 +24,8 @@ namespace milaTor.Widget {
             isActive = true;
             gameObject.SetActive(true);
             UITween tween = GetComponent<UITween>();
-            if (tween == null) {
-                return;
-            }
-            if (IsPlayTween) {
-                tween.Show();
-            } else {
-                tween.SetTarget();
+            if (tween != null) {
+                UITween.ToggleToState(true, true, !IsPlayTween, tween);
             }
         }
 
@@ -39,10 +34,8 @@ namespace milaTor.Widget {
             UITween tween = GetComponent<UITween>();
             if (tween == null) {
                 gameObject.SetActive(false);
-            } else if (IsPlayTween) {
-                tween.Hide();
             } else {
-                tween.SetHide();
+                UITween.ToggleToState(false, true, !IsPlayTween, tween);
             }
         }
 
