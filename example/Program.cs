@@ -22,6 +22,7 @@ public static class Program
         LevelSession();
         GarageSession();
         ModesSelectSession();
+        NextLevelSession();
         CutsceneSession();
         FreeRideSession();
 
@@ -63,6 +64,11 @@ public static class Program
         cover.OnCloseSetting();
         EngineHost.Run(0.5f);
         Console.WriteLine("Settings open after close: " + Shown("SettingBody"));
+        cover.OnSetting();
+        EngineHost.Run(0.5f);
+        Console.WriteLine("Settings pressed again: open " + Shown("SettingBody") + ", alpha " + GameObject.Find("Setting").GetComponent<CanvasGroup>().alpha);
+        cover.OnCloseSetting();
+        EngineHost.Run(0.5f);
 
         cover.OnFreeMode();
         EngineHost.Run(0.5f);
@@ -74,7 +80,7 @@ public static class Program
 
         cover.OnHelp();
         EngineHost.Run(2.5f);
-        Console.WriteLine("== Help (scene " + Application.loadedLevelName + ")");
+        Console.WriteLine("== Help (scene " + Application.loadedLevelName + "): panel shown " + Shown("HelpBody"));
         Find<HelpCtrl>().OnBack();
         EngineHost.Run(2.5f);
         Console.WriteLine("Back: scene " + Application.loadedLevelName);
@@ -104,16 +110,7 @@ public static class Program
         Console.WriteLine("Engine started: control " + rule.CarControl + ", music " + MasterAudio.CurrentPlaylist);
         Console.WriteLine("Radio next: " + NextTrack(rule) + ", " + NextTrack(rule) + ", " + NextTrack(rule) + ", " + NextTrack(rule));
         ControlsSession(rule);
-        PlayStop(rule, 40, "Pick-up");
-        PlayStop(rule, 100, "Drop-off");
-        DriveTo(150);
-        EngineHost.Run(5);
-        GDELevelDataData level = global::Main.Sington().GetNowLevelData(rule.level);
-        Console.WriteLine("Final point: win panel " + ui.win.activeSelf + ", clock " + ui.gameTimeText.text + ", stars " + level.nowStars
-            + ", passengers " + rule.busRoadInfo.totalMissionPeopleCount + ", reward " + ui.rewardGet.rewardTotal.text
-            + ", money " + moneyBefore + " -> " + global::Main.Sington().GetUserData().money);
-        Console.WriteLine("Win buttons: next level " + ui.nextlevelButton.activeSelf + ", level select " + ui.levelSelectButton.activeSelf
-            + ", garage " + ui.garageButton.activeSelf + "; level 2 unlocked " + global::Main.Sington().GetNowLevelData(2).isunlock);
+        PlayToWin(rule, moneyBefore);
         if (ui.nextlevelButton.activeSelf)
         {
             rule.OnNextLevel();
@@ -124,6 +121,60 @@ public static class Program
         }
         EngineHost.Run(1);
         Console.WriteLine("Then: scene " + Application.loadedLevelName + ", level " + global::Main.Sington().GetUserData().nowlevel);
+    }
+
+    /// <summary>
+    /// The stops and the final point of the level, then what the win panel shows.
+    /// </summary>
+    static void PlayToWin(CarParkGameRule rule, int moneyBefore)
+    {
+        CarParkUICtrl ui = rule.uiCtrl;
+        PlayStop(rule, 40, "Pick-up");
+        PlayStop(rule, 100, "Drop-off");
+        DriveTo(150);
+        EngineHost.Run(5);
+        GDELevelDataData level = global::Main.Sington().GetNowLevelData(rule.level);
+        Console.WriteLine("Final point: win panel " + ui.win.activeSelf + " with " + Array.FindAll(new[] { 1, 2, 3 }, i => Shown("Star" + i + "Body")).Length
+            + " stars shown, clock " + ui.gameTimeText.text + ", best stars " + level.nowStars
+            + ", passengers " + rule.busRoadInfo.totalMissionPeopleCount + ", reward " + ui.rewardGet.rewardTotal.text
+            + ", money " + moneyBefore + " -> " + global::Main.Sington().GetUserData().money);
+        Console.WriteLine("Win buttons: next level " + ui.nextlevelButton.activeInHierarchy + ", level select " + ui.levelSelectButton.activeInHierarchy
+            + ", garage " + ui.garageButton.activeInHierarchy + "; level " + (rule.level + 1) + " unlocked " + global::Main.Sington().GetNowLevelData(rule.level + 1).isunlock);
+    }
+
+    /// <summary>
+    /// Level 2 as the level select started it, won; then on to level 3: Next when the win panel
+    /// offers it, else through the level select, which hands out level 2's rewards first.
+    /// </summary>
+    static void NextLevelSession()
+    {
+        EngineHost.Run(1);
+        CarParkGameRule rule = CarParkGameRule.single;
+        Console.WriteLine("== Level " + rule.level + " (scene " + Application.loadedLevelName + "): bus at z " + rule.userCar.transform.position.z
+            + ", waiting at the pick-up " + rule.getOnMissionList[0].waitPeopleCount);
+        rule.EngineClicked();
+        EngineHost.Run(1.5f);
+        PlayToWin(rule, global::Main.Sington().GetUserData().money);
+        if (rule.uiCtrl.nextlevelButton.activeSelf)
+        {
+            rule.OnNextLevel();
+        }
+        else
+        {
+            rule.OnLevelSelect();
+            EngineHost.Run(1);
+            for (ItemsTipW tip = Find<ItemsTipW>(); tip != null; tip = Find<ItemsTipW>())
+            {
+                Console.WriteLine("Level select, reward popup \"" + tip.infoText.text + "\"");
+                tip.OnClose();
+                EngineHost.Run(0.5f);
+            }
+            PressButton(Find<LevelSelect>().levelList[2]);
+        }
+        EngineHost.Run(1);
+        rule = CarParkGameRule.single;
+        Console.WriteLine("Then: scene " + Application.loadedLevelName + ", level " + rule.level + ", bus at z " + rule.userCar.transform.position.z
+            + ", waiting at the pick-up " + rule.getOnMissionList[0].waitPeopleCount);
     }
 
     static string NextTrack(CarParkGameRule rule)

@@ -71,6 +71,7 @@ public static class Scenes
         tween.showActive = true;
         tween.hideActive = false;
         tween.showTime = tween.hideTime = 0.2f;
+        tween.showTargetAlpha = 1;
         tween.isShow = shown;
         tween.isHide = !shown;
         return tween;
@@ -108,8 +109,7 @@ public static class Scenes
     static void BuildHelp()
     {
         GameObject root = Root("Help");
-        Panel("Help", root.transform);
-        root.AddComponent<HelpCtrl>();
+        NamedPanel("Help", root.transform).parent.gameObject.AddComponent<HelpCtrl>();
         root.SetActive(true);
     }
 
@@ -259,9 +259,9 @@ public static class Scenes
     /// A hidden panel that is shown by its tween name: the tween stays on an active holder, so it
     /// is registered, and switches the panel (returned) on and off.
     /// </summary>
-    static Transform NamedPanel(string tweenName, Transform parent)
+    static Transform NamedPanel(string tweenName, Transform parent, bool shown = false)
     {
-        UITween tween = Panel(tweenName, parent);
+        UITween tween = Panel(tweenName, parent, shown);
         tween.rootTarget = Node(tweenName + "Body", tween.transform);
         return tween.rootTarget.transform;
     }
@@ -338,8 +338,9 @@ public static class Scenes
     #region Level
     /// <summary>
     /// The level scene: the game rule with its follow camera, arrow, missions and HUD (engine,
-    /// door and skip buttons, clock, people count, camera buttons, radio, pause, win and fail
-    /// panels). The level itself and the bus come from the prefabs below.
+    /// door and skip buttons, clock with its stars, people count, camera buttons, radio, pause,
+    /// win panel with its stars and reward choice, fail panel). The level itself and the bus come
+    /// from the prefabs below.
     /// </summary>
     static void BuildIngame()
     {
@@ -380,8 +381,14 @@ public static class Scenes
         ui.skipWalkingAnimationButton = Add<Button>("SkipButton", u);
         ui.gameTimeText = Label("GameTime", u);
         ui.bestTime = Label("BestTime", u);
+        for (int i = 1; i <= 3; i++)
+        {
+            Panel("BestStar" + i, ui.bestTime.transform, true);
+        }
+        NamedPanel("EnginStart", u);
+        NamedPanel("UIBusInfo", u, true);
         ui.peopleCountText = Label("PeopleCount", u);
-        ui.infoText = Label("Info", u);
+        ui.infoText = Label("Info", NamedPanel("ShowInfo", u));
         ui.OverInfo = Label("OverInfo", u);
         ui.timeFillImg = Add<FillImage>("TimeBar", u);
         ui.timeFillImg.image = ui.timeFillImg.gameObject.AddComponent<Image>();
@@ -406,19 +413,48 @@ public static class Scenes
         ui.result = NamedPanel("result", u).parent.gameObject;
         ui.win = Panel("win", u).gameObject;
         Transform win = ui.win.transform;
-        ui.compareRootLevel = Node("Compare", win);
-        ui.rewardRootLevel = Node("Reward", win);
-        ui.watchAdItemLevel = Node("WatchAd", win);
+        for (int i = 1; i <= 3; i++)
+        {
+            NamedPanel("Star" + i, win);
+        }
+        NamedPanel("winOver", win);
+        NamedPanel("RateOver", win);
+        Transform reward = NamedPanel("winReward", win);
+        ui.compareRootLevel = Node("Compare", reward);
+        ui.rewardRootLevel = Node("Reward", reward);
+        ui.watchAdItemLevel = Node("WatchAd", reward);
         ui.rewardBase = Reward("RewardBase", ui.compareRootLevel.transform);
         ui.rewardAdd = Reward("RewardAdd", ui.compareRootLevel.transform);
         ui.rewardGet = Reward("RewardGet", ui.rewardRootLevel.transform);
-        Transform buttons = Panel("winOverButton", win).transform;
+        ui.multipleNum = 2;
+        RewardChoice(ui.compareRootLevel, ui.GetReward);
+        Transform buttons = NamedPanel("winOverButton", win);
         ui.nextlevelButton = Node("NextLevel", buttons);
         ui.levelSelectButton = Node("LevelSelect", buttons);
         ui.garageButton = Node("Garage", buttons);
         rule.finishSchoolAnimationManager = AddFinishSchool(r, ui);
         AddFreeRide(rule, ui);
         root.SetActive(true);
+    }
+
+    /// <summary>
+    /// The compare panel's choice: take the base reward, or watch an ad for the bonus.
+    /// </summary>
+    static void RewardChoice(GameObject compare, UnityEngine.Events.UnityAction<bool> getReward)
+    {
+        Add<Button>("Take", compare.transform).onClick.AddListener(() => getReward(false));
+        RewardWatchAdButton watchAd = WatchAdButton("WatchAdButton", compare.transform);
+        watchAd.availableActionButton = target => SDKManager.Instance().WatchRewardAd(target);
+        watchAd.finishWatchAdAction = () => getReward(true);
+    }
+
+    /// <summary>A watch-ad button with its "no ad" mark.</summary>
+    static RewardWatchAdButton WatchAdButton(string name, Transform parent)
+    {
+        RewardWatchAdButton watchAd = Add<RewardWatchAdButton>(name, parent);
+        watchAd.noAdFlag = Node("NoAd", watchAd.transform);
+        watchAd.gameObject.AddComponent<Button>().onClick.AddListener(watchAd.OnClick);
+        return watchAd;
     }
 
     static RewardInfo Reward(string name, Transform parent)
@@ -491,8 +527,11 @@ public static class Scenes
         final.AddComponent<MessageTrigger>().message = "MissionComplete";
         EngineHost.RegisterPrefab("LevelNodes/FinalPoint", final);
 
-        RegisterLevel(1, 3, carStart, mission, getOn, getOff, final);
-        RegisterLevel(2, 4, carStart, mission, getOn, getOff, final);
+        // Every level of gde_data, three or four passengers; level 4 is the school level below.
+        for (int n = 1; n <= 64; n++)
+        {
+            if (n != 4) RegisterLevel(n, n % 2 == 1 ? 3 : 4, carStart, mission, getOn, getOff, final);
+        }
     }
 
     /// <summary>
@@ -714,8 +753,8 @@ public static class Scenes
     /// <summary>
     /// The info points a designer turns into roads (a dense start, then a fork into two ends); the
     /// crosses X (0,0,0) and Y (0,0,60) on the level's road and Z (60,0,60), with the roads X-Y,
-    /// Y-X and Y-Z; a depot area around Y-Z whose own roads serve inside it; the navigation and
-    /// its demo.
+    /// Y-X and Y-Z; a depot area around Y-Z whose own roads serve inside it, the red arrow's
+    /// target; the navigation and its demo.
     /// </summary>
     static void AddTraffic(Transform world, CarParkGameRule rule)
     {
@@ -745,6 +784,7 @@ public static class Scenes
         area.transform.position = new Vector3(30, 0, 60);
         area.size = new Vector3(70, 10, 20);
         depot.areaRangeList.Add(area);
+        rule.ingameMission.otherTarget.Add(area.transform);
         depot.renderList.Add(area.gameObject.AddComponent<MeshRenderer>());
         depot.crossPointList.Add(Point("Gate0", depot.transform, 1, 59));
         depot.crossPointList.Add(Point("Gate1", depot.transform, 59, 61));
@@ -1048,6 +1088,7 @@ public static class Scenes
         ui.rewardBaseCareer = Reward("RewardBase", ui.compareRootCareer.transform);
         ui.rewardAddCareer = Reward("RewardAdd", ui.compareRootCareer.transform);
         ui.rewardGetCareer = Reward("RewardGet", ui.rewardRootCareer.transform);
+        RewardChoice(ui.compareRootCareer, ui.GetCareerReward);
     }
 
     /// <summary>
@@ -1086,9 +1127,7 @@ public static class Scenes
         Transform p = popup.transform;
         OilAddCanvas canvas = popup.AddComponent<OilAddCanvas>();
         canvas.cashMoneybuy = 100;
-        canvas.WatchReward = Add<RewardWatchAdButton>("WatchAd", p);
-        canvas.WatchReward.noAdFlag = Node("NoAd", canvas.WatchReward.transform);
-        canvas.WatchReward.gameObject.AddComponent<Button>().onClick.AddListener(canvas.WatchReward.OnClick);
+        canvas.WatchReward = WatchAdButton("WatchAd", p);
         canvas.watchADsMask = Node("Mask", canvas.WatchReward.transform);
         Button cash = Add<Button>("Cash", p);
         cash.onClick.AddListener(canvas.OnCashBuy);

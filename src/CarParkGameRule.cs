@@ -428,9 +428,9 @@ public class CarParkGameRule : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A negative step goes backwards. When the radio can be closed, going past the last track
-	/// stops the playlist and sets the index to -1, so the next step of 1 lands on 0 and restarts
-	/// the playlist.
+	/// A negative step goes backwards. When the radio can be closed, going past the last track or
+	/// before the first stops the playlist and sets the index to -1, so the next step of 1 lands
+	/// on 0 and restarts the playlist.
 	/// </summary>
 	public string PlayNextMuisc(int step = 1)
 	{
@@ -442,7 +442,7 @@ public class CarParkGameRule : MonoBehaviour
 			nowMuiscIndex = (nowMuiscIndex + MusicList.Length) % MusicList.Length;
 		}
 
-		if (nowMuiscIndex < MusicList.Length)
+		if (nowMuiscIndex >= 0 && nowMuiscIndex < MusicList.Length)
 		{
 			if (nowMuiscIndex == 0)
 			{
@@ -942,7 +942,7 @@ public class CarParkGameRule : MonoBehaviour
 	public void FailInGameMission(int index)
 	{
 		ingameMission.CloseStar(index);
-		uiCtrl.ShowMissionInfo(ingameMission.FailInfo(index), true);
+		uiCtrl.ShowMissionInfo(ingameMission.FailInfo(index), false);
         ingameMission.FreashStars();
     }
 
@@ -977,6 +977,7 @@ public class CarParkGameRule : MonoBehaviour
     public void OnNextLevel()
 	{
 		StorePosition();
+		TimeManager.scale = 1f;
 		// When there is no next level, the player goes to the garage instead of loading the next
 		// level.
 		if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null)

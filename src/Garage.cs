@@ -180,6 +180,7 @@ public class Garage : SDKComponent
         else if (PlayerPrefs.GetInt(CarParkGameRule.isOpenMenue, 0) == 1)
         {
             WidgetManager.Instance.Push(WidgetName.LevelSelectPanel, true, true, false, false, true);
+            PlayerPrefs.SetInt(CarParkGameRule.isOpenMenue, 0);
         }
         else if (SpecialOfferScroll.Instance.inShowingTimer)
         {

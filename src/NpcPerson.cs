@@ -86,9 +86,6 @@ public class NpcPerson:MonoBehaviour
     }
     void Start()
     {
-        if(isStatic)
-        StartCoroutine(StateChange());
-
         if (!isStatic)
         {
             SetDynamicState(PersonState.walking);

@@ -113,9 +113,25 @@ public class CoverTests : GameTest
         cover.OnSetting();
         Run(0.5f);
         Assert.NotNull(GameObject.Find("SettingBody"));
+        Assert.Equal(1, GameObject.Find("Setting").GetComponent<CanvasGroup>().alpha);
         cover.OnSetting();
         Run(0.5f);
         Assert.Null(GameObject.Find("SettingBody"));
+    }
+
+    [Fact]
+    public void ClosedSettingsOpenAgainAtOnce()
+    {
+        Load("Cover");
+        Cover cover = Find<Cover>();
+        cover.OnSetting();
+        Run(0.5f);
+        cover.OnCloseSetting();
+        Run(0.5f);
+        Assert.Null(GameObject.Find("SettingBody"));
+        cover.OnSetting();
+        Run(0.5f);
+        Assert.NotNull(GameObject.Find("SettingBody"));
     }
 
     [Fact]
@@ -179,6 +195,7 @@ public class CoverTests : GameTest
         Assert.Equal("Cover", Application.loadedLevelName);
         Run(0.2f);
         Assert.Equal("Help", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("HelpBody"));
 
         Find<HelpCtrl>().OnBack();
         Run(2.1f);

@@ -107,6 +107,22 @@ public class FreeRideTests : GameTest
     }
 
     [Fact]
+    public void WithAnAdReadyTheResultsWatchAdButtonPaysTheBonusOnce()
+    {
+        SDKManager.Instance().rewardAdReady = true;
+        EnterFreeRide();
+        Program.DriveTo(70);
+        rule.CarDead();
+        Run(6);
+        GameObject compare = rule.uiCtrl.compareRootCareer;
+        Assert.True(compare.activeInHierarchy);
+        Assert.Equal(1000, User.money);
+        Press(compare.transform.Find("WatchAdButton").gameObject);
+        Assert.Equal(1080, User.money);
+        Assert.False(compare.activeSelf);
+    }
+
+    [Fact]
     public void FirstEntryBuildsFreeLevelLaterSpawnsAtStoredPoseAndFailClearsIt()
     {
         EnterFreeRide();

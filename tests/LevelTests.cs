@@ -147,11 +147,32 @@ public class LevelTests : GameTest
         Assert.True(Level(1).isLevelCompleted && Level(1).isunlock && Level(2).isunlock);
         Assert.Equal(before + 300, Money);
         Assert.Equal("300", rule.uiCtrl.rewardGet.rewardTotal.text);
-        Assert.True(rule.uiCtrl.nextlevelButton.activeSelf);
+        Assert.Equal(3, WinStars());
+        Assert.True(rule.uiCtrl.nextlevelButton.activeInHierarchy);
         rule.OnNextLevel();
         Run(1);
         Assert.Equal(2, Main.Sington().GetUserData().nowlevel);
         Assert.Equal(4, CarParkGameRule.single.getOnMissionList[0].waitPeopleCount);
+
+        Level(2).hadRewarded = true;
+        rule = CarParkGameRule.single;
+        rule.EngineClicked();
+        Run(1.5f);
+        Win();
+        Assert.True(rule.uiCtrl.nextlevelButton.activeInHierarchy);
+        rule.OnNextLevel();
+        Run(1);
+        Assert.Equal(3, CarParkGameRule.single.level);
+        Assert.Equal(3, CarParkGameRule.single.getOnMissionList[0].waitPeopleCount);
+        Assert.NotNull(CarParkGameRule.single.userCar);
+    }
+
+    /// <summary>The stars the win panel shows.</summary>
+    static int WinStars()
+    {
+        int shown = 0;
+        for (int i = 1; i <= 3; i++) if (GameObject.Find("Star" + i + "Body") != null) shown++;
+        return shown;
     }
 
     [Fact]
@@ -221,8 +242,9 @@ public class LevelTests : GameTest
         Assert.Equal(Color.green, rule.arrow.nowColor);
         rule.ChangeToLookOther();
         Run(1);
-        Assert.Equal(Color.green, rule.arrow.nowColor);
-        Assert.False(rule.arrowLookOther);
+        Assert.Equal(Color.red, rule.arrow.nowColor);
+        Assert.Same(rule.ingameMission.otherTarget[0], rule.arrow.lookTarget);
+        rule.ChangeToLookMain();
         Stop(40);
         Run(1);
         Assert.Same(rule.getOffMissionList[0].transform, rule.arrow.lookTarget);
@@ -241,7 +263,9 @@ public class LevelTests : GameTest
         rule.truckUI.NextMusic();
         rule.truckUI.PreviousMusic();
         shown.Add(rule.truckUI.musicNameText.text);
-        Assert.Equal(new[] { "Track2/Track2", "Track3/Track3", "Radio off/", "Track1/Track1", "Track1" }, shown);
+        rule.truckUI.PreviousMusic();
+        shown.Add(rule.truckUI.musicNameText.text + "/" + MasterAudio.CurrentClip);
+        Assert.Equal(new[] { "Track2/Track2", "Track3/Track3", "Radio off/", "Track1/Track1", "Track1", "Radio off/" }, shown);
         Run(0.1f);
     }
 
@@ -277,6 +301,7 @@ public class LevelTests : GameTest
         Run(0.1f);
         Assert.False(rule.ingameMission.stars[2].activeSelf);
         Assert.Equal("Mission failed: not finished within 01:30", rule.uiCtrl.missionInfoUI.infoText.text);
+        Assert.Equal(rule.uiCtrl.missionInfoUI.failColor, rule.uiCtrl.missionInfoUI.infoText.color);
         Assert.True(rule.uiCtrl.missionInfoUI.gameObject.activeSelf);
         Run(2);
         Assert.False(rule.uiCtrl.missionInfoUI.gameObject.activeSelf);
@@ -298,22 +323,29 @@ public class LevelTests : GameTest
         RewardInfo got = rule.uiCtrl.rewardGet;
         Assert.Equal(new[] { "x100", "x1", "100", "x3", "100" }, new[] { got.good1Price.text, got.good1Num.text, got.good1Total.text, got.good3Num.text, got.rewardTotal.text });
         Assert.Equal(before + 100, Money);
+        Assert.Equal(1, WinStars());
         Assert.True(rule.uiCtrl.levelSelectButton.activeSelf && !rule.uiCtrl.nextlevelButton.activeSelf);
 
-        // With an ad ready the player chooses: the ad bonus is credited once.
+        // With an ad ready the player chooses: the ad pays the base of 200 twice, once.
         rule.OnReset();
         Run(1);
         SDKManager.Instance().rewardAdReady = true;
         rule = CarParkGameRule.single;
-        rule.uiCtrl.multipleNum = 2;
         rule.EngineClicked();
         Run(1.5f);
         Win();
-        Assert.True(rule.uiCtrl.compareRootLevel.activeSelf);
+        Assert.True(rule.uiCtrl.compareRootLevel.activeInHierarchy);
         Assert.Equal(before + 100, Money);
-        rule.uiCtrl.GetReward(true);
+        GameObject watchAd = rule.uiCtrl.compareRootLevel.transform.Find("WatchAdButton").gameObject;
+        SDKManager.Instance().rewardAdReady = false;
+        Press(watchAd);
+        Assert.StartsWith("No Ad Available", Find<InfoWindowsCtrl>().infoText.text);
+        Assert.Equal(before + 100, Money);
+        SDKManager.Instance().rewardAdReady = true;
+        Press(watchAd);
         Assert.Equal(before + 100 + 400, Money);
         Assert.Equal("400", rule.uiCtrl.rewardGet.rewardTotal.text);
+        Assert.False(rule.uiCtrl.compareRootLevel.activeSelf);
     }
 
     [Fact]

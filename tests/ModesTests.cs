@@ -162,6 +162,21 @@ public class ModesTests : GameTest
     }
 
     [Fact]
+    public void TheLevelsLevelSelectOpensOnceAndBackReachesTheGarage()
+    {
+        PlayerPrefs.SetInt("ShowGarageTip1", 1);
+        Load("ingame", 1);
+        CarParkGameRule.single.OnLevelSelect();
+        Run(1);
+        LevelSelect levels = Find<LevelSelect>();
+        Assert.NotNull(levels);
+        Press(Child(levels, "Back"));
+        Run(0.5f);
+        Assert.Equal("Garage", Application.loadedLevelName);
+        Assert.Null(Find<LevelSelect>());
+    }
+
+    [Fact]
     public void IconISitsOnPageIOverTenAndPagingStaysInRange()
     {
         Main.Sington().GetUserData().nowlevel = 23;

@@ -109,6 +109,29 @@ public class WorldTests : GameTest
     }
 
     [Fact]
+    public void NpcTalksForItsSpecialTimeAndIdlesForItsNormalTime()
+    {
+        Load("ingame", 0.1f);
+        Animator talker = Named<NpcPerson>("Talker").animatorNpc;
+        // The frames each phase lasted at 60 frames a second, the first one cut: idle 2 s, talk 1 s.
+        List<int> idle = new List<int>(), talk = new List<int>();
+        bool wasIdle = talker.GetBool("Idle");
+        int frames = -1000;
+        for (int i = 0; i < 60 * 9; i++)
+        {
+            EngineHost.Step();
+            frames++;
+            if (talker.GetBool("Idle") == wasIdle) continue;
+            if (frames > 0) (wasIdle ? idle : talk).Add(frames);
+            frames = 0;
+            wasIdle = !wasIdle;
+        }
+        Assert.True(idle.Count >= 2 && talk.Count >= 2);
+        Assert.All(idle, f => Assert.InRange(f, 118, 122));
+        Assert.All(talk, f => Assert.InRange(f, 58, 62));
+    }
+
+    [Fact]
     public void NpcAtSplineEndTakesTheNextSegmentOrTurnsBack()
     {
         Load("ingame");
