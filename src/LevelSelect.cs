@@ -167,11 +167,13 @@ public class LevelSelect : MonoBehaviour
             // level again.
             levelData.hadRewarded = true;
             rewardLevelIcon.SetRewardState(true);
-            OnRewardAnimation(rewardList[rewardListIndex], () =>
+            UnityAction showNext = null;
+            showNext = () =>
             {
                 rewardListIndex++;
-                OnRewardAnimation(rewardList[rewardListIndex], backAction);
-            });
+                OnRewardAnimation(rewardList[rewardListIndex], rewardListIndex < rewardList.Count - 1 ? showNext : backAction);
+            };
+            OnRewardAnimation(rewardList[rewardListIndex], showNext);
         }
         else
         {

@@ -125,7 +125,7 @@ public class WatchAdToUnlockItem : SDKComponent
         }
         else
         {
-           
+            UITween.ShowTween("WatchAdToUnlockItem", true);
             // FindObjectOfType skips inactive objects, so the panel must be active the first time
             // this runs.
             sington = GameObject.FindObjectOfType<WatchAdToUnlockItem>().GetComponent<WatchAdToUnlockItem>();           

@@ -206,6 +206,17 @@ public class GarageTests : GameTest
     }
 
     [Fact]
+    public void TheFirstPlainWatchAdRequestShowsItsPanel()
+    {
+        OpenGarage();
+        WatchAdToUnlockItem.AddInfo(null, "Watch an ad for this item?");
+        Run(0.5f);
+        WatchAdToUnlockItem watchAd = Find<WatchAdToUnlockItem>();
+        Assert.True(watchAd.info.gameObject.activeInHierarchy);
+        Assert.Equal("Watch an ad for this item?", watchAd.info.text);
+    }
+
+    [Fact]
     public void PlaySavesTheCarAndOpensModeSelectButNotForALockedCar()
     {
         Garage garage = OpenGarage();

@@ -200,7 +200,10 @@ public class ModesTests : GameTest
     public void CompletedLevelsRewardsAreHandedOutOnceAndTheNextPendingOneFollows()
     {
         Main.Sington().GetNowLevelData(1).isLevelCompleted = true;
-        Main.Sington().GetNowLevelData(2).isLevelCompleted = true;
+        GDELevelDataData level2 = Main.Sington().GetNowLevelData(2);
+        level2.isLevelCompleted = true;
+        level2.levelRewardItems.Add(new GDEUnLockItemData("LevelRewardCoin1"));
+        level2.Set_levelRewardItems();
         int money = Money;
         LevelSelect levels = OpenLevels();
         Assert.Equal("100 coins", Tip());
@@ -213,7 +216,10 @@ public class ModesTests : GameTest
         Find<ItemsTipW>().OnClose();
         Run(0.5f);
         Assert.Equal("300 coins", Tip());
-        Assert.Equal(money + 600, Money);
+        Find<ItemsTipW>().OnClose();
+        Run(0.5f);
+        Assert.Equal("100 coins", Tip());
+        Assert.Equal(money + 700, Money);
         Find<ItemsTipW>().OnClose();
         Run(0.5f);
         Assert.Null(Tip());
@@ -221,7 +227,7 @@ public class ModesTests : GameTest
 
         OpenLevels();
         Assert.Null(Tip());
-        Assert.Equal(money + 600, Money);
+        Assert.Equal(money + 700, Money);
     }
 
     [Fact]
