@@ -10,6 +10,7 @@ public class BuildLightmapDayTimeHandle : MonoBehaviour
     public float dayTimeStart = 9;
     public float dayTimeEnd = 18;
     public bool isDay = true;
+    private bool hasSetLight = false;
     // Update is called once per frame
     void Update()
     {
@@ -34,9 +35,9 @@ public class BuildLightmapDayTimeHandle : MonoBehaviour
 
     void ChangeToDay()
     {
-        // The value is written only on a change of state, not every frame; isDay starts true, so
-        // an initial day time writes nothing.
-        if(!isDay)
+        // The value is written on the first call, then only on a change of state, not every frame,
+        // so an initial day time also replaces a night value the shared materials kept.
+        if(!isDay || !hasSetLight)
         {
             isDay = true;
             SetLightValue(0);
@@ -44,7 +45,7 @@ public class BuildLightmapDayTimeHandle : MonoBehaviour
     }
     void ChangeToNight()
     {
-        if (isDay)
+        if (isDay || !hasSetLight)
         {
             isDay = false;
             SetLightValue(1);
@@ -53,6 +54,7 @@ public class BuildLightmapDayTimeHandle : MonoBehaviour
     void SetLightValue(float targetLightValue)
     {
         currentLightValue = targetLightValue;
+        hasSetLight = true;
         SetLightValue();
     }
     [ContextMenu("SetLightValue")]

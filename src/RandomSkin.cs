@@ -61,12 +61,12 @@ public class RandomSkin : MonoBehaviour
                 {
                     ReplaceMaterialArray(ref materials, nowUsedMaterial, randomMaterial);
                 }
-                // Remembers what was applied so the next call replaces this material instead of
-                // the original source.
-                nowUsedMaterial = randomMaterial;
                 targetRendererList[i].sharedMaterials = materials;
             }
         }
+        // Remembers what was applied, once all renderers have it, so the next call replaces this
+        // material instead of the original source.
+        nowUsedMaterial = randomMaterial;
     }
     /// <summary>
     /// 获取渲染对象

@@ -133,7 +133,8 @@ public class TrafficPathAdapter : MonoBehaviour {
         List<Vector3> posisList = new List<Vector3>();
         for (int i = 0; i < pointList.Count; i++)
         {
-            if (i != 0 && Vector3.Distance(pointList[i].transform.position, posisList[posisList.Count - 1]) < minPointOffset)
+            // The first and the last point are always kept.
+            if (i != 0 && i != pointList.Count - 1 && Vector3.Distance(pointList[i].transform.position, posisList[posisList.Count - 1]) < minPointOffset)
             {
                 continue;
             }
@@ -154,7 +155,8 @@ public class TrafficPathAdapter : MonoBehaviour {
     }
     public static void GetNextPaths(ref List<List<TrafficInfoPoint>> pathList)
     {
-        for (int i = 0; i < pathList.Count; i++)
+        int count = pathList.Count;
+        for (int i = 0; i < count; i++)
         {
             List<TrafficInfoPoint> newPath = pathList[i];
 
@@ -181,12 +183,14 @@ public class TrafficPathAdapter : MonoBehaviour {
                 else //to fork
                 {
                     // At a fork, the path is replaced by one copy per branch. The copies are
-                    // appended, so this same loop visits them, and i-- keeps the index on the next
-                    // entry. With no connections, the path is left unchanged.
+                    // appended after the entries this call visits, so they advance in the next
+                    // round; i-- and count-- keep the index on the next entry. With no connections,
+                    // the path is left unchanged.
                     if (connects.Length > 0)
                     {
                         pathList.RemoveAt(i);
                         i--;
+                        count--;
                     }
 
                     for (int j = 0; j < connects.Length; j++)

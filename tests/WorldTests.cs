@@ -51,6 +51,12 @@ public class WorldTests : GameTest
         LanvozaDayTimeSystem clock = LanvozaDayTimeSystem.GetSington();
         DayNightItem lights = Find<DayNightItem>();
         Material building = Find<BuildLightmapDayTimeHandle>().buildMaterials[0];
+        // Buildings that open by day get the day value, though their material still holds night.
+        Material stale = new Material { name = "Stale" };
+        stale.SetFloat("_LightValue", 1);
+        new GameObject("MoreBuildings").AddComponent<BuildLightmapDayTimeHandle>().buildMaterials = new[] { stale };
+        Run(0.1f);
+        Assert.Equal(0, stale.GetFloat("_LightValue"));
         // The scene opens at 17.8 h: night falls at 18.
         Assert.True(lights.dayItem[0].activeSelf && !lights.nightItem[0].activeSelf);
         Run(2);
@@ -105,6 +111,17 @@ public class WorldTests : GameTest
         Material[] paint = Named<RandomSkin>("ParkedCar").targetRendererList[0].sharedMaterials;
         Assert.Equal("Glass", paint[0].name);
         Assert.Contains(paint[1].name, new[] { "Red", "Blue" });
+        // Renderers sharing the source paint all take the random one.
+        RandomSkin pair = new GameObject("Pair").AddComponent<RandomSkin>();
+        pair.sourceMaterial = new Material { name = "CarPaint" };
+        pair.targetMaterialList.Add(new Material { name = "Red" });
+        for (int i = 0; i < 2; i++)
+        {
+            pair.targetRendererList.Add(Scenes.Node("Body" + i, pair.transform).AddComponent<MeshRenderer>());
+            pair.targetRendererList[i].sharedMaterials = new[] { pair.sourceMaterial };
+        }
+        Run(0.1f);
+        Assert.All(pair.targetRendererList, r => Assert.Equal("Red", r.sharedMaterials[0].name));
         Run(0);
     }
 
@@ -236,6 +253,18 @@ public class WorldTests : GameTest
         Run(0.1f);
         Assert.Empty(adapter.roads);
         Assert.Null(GameObject.Find("Road0"));
+
+        // One call advances each path by one point: the copies made at a fork are not forked
+        // again in the same call, though the branch is a fork too.
+        TrafficInfoPoint end = new GameObject("End").AddComponent<TrafficInfoPoint>();
+        TrafficInfoPoint inner = new GameObject("Inner").AddComponent<TrafficInfoPoint>();
+        TrafficInfoPoint outer = new GameObject("Outer").AddComponent<TrafficInfoPoint>();
+        inner.isIn = outer.isIn = true;
+        inner.connnetPoints = new[] { end, end };
+        outer.connnetPoints = new[] { inner, end };
+        List<List<TrafficInfoPoint>> paths = new List<List<TrafficInfoPoint>> { new List<TrafficInfoPoint> { outer } };
+        TrafficPathAdapter.GetNextPaths(ref paths);
+        Assert.Equal(new[] { 2, 2 }, paths.ConvertAll(p => p.Count));
     }
 
     [Fact]
