@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 
@@ -63,7 +64,7 @@ public  class EasyPrefabExData : MonoBehaviour {
 						}else if (list [i].type == "List.System.Boolean") {
 							field.SetValue (this, StringToList<bool> (list[i].value,bool.Parse));
 						} else if (list [i].type == "List.System.Single") {
-							field.SetValue (this, StringToList<float> (list[i].value,float.Parse));
+							field.SetValue (this, StringToList<float> (list[i].value,s => float.Parse (s, CultureInfo.InvariantCulture)));
 						} else if (list [i].type == "List.System.Int32") {
 							field.SetValue (this, StringToList<int> (list[i].value,int.Parse));
 						} 
@@ -122,8 +123,9 @@ public  class EasyPrefabExData : MonoBehaviour {
         string re = string.Empty;
         for (int i = 0; i < list.Count; i++)
         {
-            // Elements must not contain commas, because StringToList splits on every comma.
-            re += list[i].ToString();
+            // Elements must not contain commas, because StringToList splits on every comma. Numbers
+            // are written in the invariant culture, so a decimal comma never appears.
+            re += Convert.ToString(list[i], CultureInfo.InvariantCulture);
             if (i != list.Count - 1)
             {
                 re += ",";

@@ -89,7 +89,7 @@ public class ProcessBar : MonoBehaviour
                 {
                     soltRectTransform = slotImage.GetComponent<RectTransform>();
                 }
-                followImg.transform.position = new Vector3(startPosition.x, 0, 0);
+                followImg.transform.position = soltRectTransform.TransformPoint(new Vector3(startPosition.x + soltWidth * slotImage.fillAmount, 0, 0));
             }
         }
         if (positionIndicator != null)

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Text.RegularExpressions;
 using UnityEngine.UI;
 using DarkTonic.MasterAudio;
 
@@ -97,7 +98,7 @@ public class TextChangeAnimation : MonoBehaviour
     public void ChangeNum(int num, Action eve = null, bool isspeed = false,float time=-1)
     {
         // Zero means no change is running (ResetData clears it), so the start value is read back
-        // from the label, which must then parse as a plain integer.
+        // from the label, which must then end in an integer.
         if (currentNum == 0)
         {
             currentNum = GetNume();
@@ -133,11 +134,12 @@ public class TextChangeAnimation : MonoBehaviour
         {
             nowTime = Time.time;
         }
-        // While a change is running only the target moves; the start value, sound and duration are
-        // left as they are, and the direction flag just set is added without the old one being
-        // cleared.
+        // While a change is running the count goes on from the number shown to the new target; the
+        // sound and duration are left as they are, and the direction flag just set is added
+        // without the old one being cleared.
         if (isStartChange)
         {
+            startNum = currentNum;
             targetNum = num;
             return;
         }
@@ -161,12 +163,8 @@ public class TextChangeAnimation : MonoBehaviour
     /// </summary>
     void ResetData()
     {
-        // EndEvent is invoked before being cleared, so a handler that starts a new change has its
-        // own registration wiped by the next line.
-        if (EndEvent != null)
-        {
-            EndEvent();
-        }
+        // EndEvent is invoked after the state is cleared, so a handler may start a new change.
+        Action endEvent = EndEvent;
         EndEvent = null;
         addNum = 0;
         currentNum = 0;
@@ -179,6 +177,10 @@ public class TextChangeAnimation : MonoBehaviour
         {
             MasterAudio.StopAllOfSound(soundName);
         }
+        if (endEvent != null)
+        {
+            endEvent();
+        }
     }
     public int GetNume()
     {
@@ -186,8 +188,8 @@ public class TextChangeAnimation : MonoBehaviour
         {
             text = GetComponent<Text>();
         }
-        // int.Parse throws if the label holds a prefix or any non-numeric text.
-        int getNum = int.Parse(text.text);
+        // The number is read after any prefix; int.Parse throws if the label does not end in one.
+        int getNum = int.Parse(Regex.Match(text.text, @"-?\d+\s*$").Value);
         return getNum;
     }
     void Start()

@@ -147,6 +147,16 @@ public class ControlsTests : GameTest
         Assert.Equal(0f, pause.GetCanvasGroup().alpha);
         UITween.SetTweenTarget("Pause");
         Assert.True(pause.rootTarget.activeSelf && pause.GetCanvasGroup().alpha == 1f);
+        UITween first = Scenes.Panel("Tip", null, true), second = Scenes.Panel("Tip", null, true);
+        UITween.SetTweenHide("Tip");
+        Assert.False(first.gameObject.activeSelf || second.gameObject.activeSelf);
+        UITween prefab = Scenes.Node("Glow").AddComponent<UITween>(), lamp = Scenes.Add<Image>("Lamp", null).gameObject.AddComponent<UITween>();
+        prefab.tweenType = UITween.UITweenType.uiColorGradient;
+        prefab.colorGradient.colorKeys = new[] { new GradientColorKey(Color.white, 0), new GradientColorKey(Color.red, 1) };
+        prefab.showTargetColorGradient = 1;
+        UITween.PaterConfigureFromPrefabTween(lamp, prefab);
+        lamp.SetTarget();
+        Assert.Equal(Color.red, lamp.GetImage().color);
 
         Text money = Scenes.Label("Money", null);
         money.text = "200";
@@ -157,16 +167,25 @@ public class ControlsTests : GameTest
         Assert.InRange(int.Parse(money.text), 560, 640);
         Run(0.6f);
         Assert.True(ended && money.text == "1000");
+        count.ChangeNum("$", 100, () => count.ChangeNum("$", 50));
+        Run(2.5f);
+        Assert.Equal("$50", money.text);
 
         PropertyDisplayer speed = Scenes.Node("Speed").AddComponent<PropertyDisplayer>();
         speed.currentInfoText = Scenes.Label("Value", speed.transform);
         speed.current = Scenes.Add<ProcessBar>("Bar", speed.transform);
         speed.current.slotImage = speed.current.gameObject.AddComponent<Image>();
         speed.trailStr = " / {0}";
+        speed.current.soltRectTransform = speed.current.gameObject.AddComponent<RectTransform>();
+        speed.current.transform.position = new Vector3(0, 40, 0);
+        speed.current.followImg = Scenes.Node("Knob").transform;
+        speed.current.soltWidth = 200;
+        speed.current.startPosition = new Vector3(-100, 0, 0);
         PropertyDisplayer.SetFullValue(new List<PropertyDisplayer> { speed }, 200);
         PropertyDisplayer.Fill(new List<PropertyDisplayer> { speed }, 150);
         Run(0.1f);
         Assert.Equal("150 / 200", speed.currentInfoText.text);
         Assert.Equal(0.75f, speed.current.slotImage.fillAmount, 3);
+        Assert.InRange(Vector3.Distance(new Vector3(50, 40, 0), speed.current.followImg.position), 0f, 0.01f);
     }
 }

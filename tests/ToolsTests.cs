@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -262,6 +263,21 @@ public class ToolsTests : GameTest
         Assert.Equal(new List<int> { 1, 2, 3 }, copy.stops);
         Assert.Equal(new List<bool> { true }, copy.lit);
         Assert.Empty(copy.gaps);
+        tuned.gaps.Add(1.5f);
+        CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            tuned.GetExData();
+            copy.SetExData(tuned.dataList);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        Assert.Equal(new List<float> { 1.5f }, copy.gaps);
 
         TextWriter console = Console.Out;
         StringWriter log = new StringWriter();

@@ -88,9 +88,9 @@ public class MobileButtonDirHandle : MonoBehaviour
         }
         else
         {
-            // Releasing both buttons eases back to 0 at responseSpeed. At 3 per second, a value of
-            // 1 reaches 0 in about a third of a second.
-            nowValue = Mathf.MoveTowards(nowValue, 0, responseSpeed * Time.deltaTime);
+            // Releasing both buttons eases back to 0 at returnToCentreSpeed. At 3 per second, a
+            // value of 1 reaches 0 in about a third of a second.
+            nowValue = Mathf.MoveTowards(nowValue, 0, returnToCentreSpeed * Time.deltaTime);
         }
 
         m_Axis.Value = nowValue;

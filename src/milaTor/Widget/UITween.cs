@@ -1118,6 +1118,11 @@ namespace milaTor.Widget
 			target.startAlpha =prefab.startAlpha;
 			target.showTargetAlpha =prefab.showTargetAlpha;
 			target.hideAlpha =prefab.hideAlpha;
+			target.colorGradient =prefab.colorGradient;
+			target.currentGradient =prefab.currentGradient;
+			target.showStartColorGradient =prefab.showStartColorGradient;
+			target.showTargetColorGradient =prefab.showTargetColorGradient;
+			target.hideColorGradient =prefab.hideColorGradient;
 			target.hideActive = prefab.hideActive;
 			target.showActive = prefab.showActive;
 
@@ -1710,9 +1715,11 @@ namespace milaTor.Widget
 				
 				return;
 			}
-			for (int i = 0; i < totalTweenList.Count; i++) {
-				if(totalTweenList[i].tweenName == tweenId) {
-					totalTweenList[i].SetShow();
+			// The list is copied, because a member whose root is deactivated leaves the list.
+			UITween[] groupTweens = totalTweenList.ToArray();
+			for (int i = 0; i < groupTweens.Length; i++) {
+				if(groupTweens[i].tweenName == tweenId) {
+					groupTweens[i].SetShow();
 				}
 			}
 		}
@@ -1838,18 +1845,22 @@ namespace milaTor.Widget
 					if(editorUITween[i].tweenName == tweenId) {
 						editorUITween[i].SetHide();
 					}
-				}editorUITween = GameObject.FindObjectsOfType<UITween>();
+				}UITween[] hiddenUITween = editorUITween;
+				editorUITween = GameObject.FindObjectsOfType<UITween>();
 				for (int i = 0; i < editorUITween.Length; i++) {
-					if(editorUITween[i].tweenName == tweenId) {
+					// The second pass hides only elements the first pass did not find.
+					if(editorUITween[i].tweenName == tweenId && System.Array.IndexOf(hiddenUITween, editorUITween[i]) < 0) {
 						editorUITween[i].SetHide();
 					}
 				}
 				
 				return;
 			}
-			for (int i = 0; i < totalTweenList.Count; i++) {
-				if(totalTweenList[i].tweenName == tweenId) {
-					totalTweenList[i].SetHide();
+			// The list is copied, because a member whose root is deactivated leaves the list.
+			UITween[] groupTweens = totalTweenList.ToArray();
+			for (int i = 0; i < groupTweens.Length; i++) {
+				if(groupTweens[i].tweenName == tweenId) {
+					groupTweens[i].SetHide();
 				}
 			}
 		}
