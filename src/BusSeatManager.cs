@@ -348,10 +348,10 @@ public class BusSeatManager : MonoBehaviour
         }
 
        
-        for (int i =0;i< peopleList.Count;i++)
+        for (int i =0;i< resolveDoorIndex.Count;i++)
         {
             // resolveDoorIndex holds one entry per counted person; if overflow could not be placed
-            // it is shorter than peopleList.
+            // it is shorter than peopleList and the people past it get no seat.
             peopleList[i].doorIndex = resolveDoorIndex[i];
         }
 
@@ -369,7 +369,7 @@ public class BusSeatManager : MonoBehaviour
             }                
         }
 
-        for (int i = 0; i < peopleList.Count; i++)
+        for (int i = 0; i < resultList.Count; i++)
         {
             // Door indices are taken from the chosen seats, whose order after SortWalkOrder
             // matches the re-sorted people only by position in the list.
@@ -442,9 +442,9 @@ public class BusSeatManager : MonoBehaviour
     /// <returns></returns>
     public List<BusSeatPosition> GetSeatPositionList(bool getOnFlag, int count, int doorIndex = -1)
     {
-        // Forbidden seats are released only when empty seats fall short and the two lists together
-        // hold at least as many as needed.
-        if (getOnFlag && emptySeatPositions.Count < count && emptySeatPositions.Count + forbiddenSeatPositions.Count >= count )
+        // Forbidden seats are released only when empty seats (of the door, when one is given) fall
+        // short and the two lists together hold at least as many as needed.
+        if (getOnFlag && emptySeatPositions.FindAll(s => doorIndex == -1 || s.getOnDoorIndex == doorIndex).Count < count && emptySeatPositions.Count + forbiddenSeatPositions.Count >= count )
         {
             emptySeatPositions.AddRange(forbiddenSeatPositions);
             forbiddenSeatPositions.Clear();
@@ -487,10 +487,11 @@ public class BusSeatManager : MonoBehaviour
             }
         }
 
-        // When one door runs short, the remainder is taken from the next door index by recursion.
+        // When one door runs short, the remainder is taken from the next door index by recursion;
+        // after the last door it goes on from the first.
         if (resultList.Count < count && doorIndex != -1 && sourcePositionList.Count > count)
         {
-            resultList.AddRange(GetSeatPositionList(getOnFlag, count - resultList.Count, doorIndex + 1));
+            resultList.AddRange(GetSeatPositionList(getOnFlag, count - resultList.Count, (doorIndex + 1) % (getOnFlag ? getOnDoorPath : getOffDoorPath).Count));
         }
        
         SortWalkOrder(ref resultList, getOnFlag);

@@ -154,7 +154,7 @@ public class CarParkGameRule : MonoBehaviour
 		}
 
 		// Traffic is held back for the same 3 seconds as the black-panel fade in Awake.
-		DOVirtual.DelayedCall(3, ()=>{trafficSystem.canUse = true;});
+		DOVirtual.DelayedCall(3, ()=>{if (trafficSystem != null) trafficSystem.canUse = true;});
 		ToggleSkipButton(false);
 
 		ToggleCloseButton(false);
@@ -756,7 +756,11 @@ public class CarParkGameRule : MonoBehaviour
 
 
         int star = 0;
-		Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel+1).isunlock = true;
+		// The last level has no next level to unlock.
+		if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel+1) != null)
+		{
+			Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel+1).isunlock = true;
+		}
 		Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).isLevelCompleted = true;
 		float timePretageper= 1f;
 		GameDataEditor.GDELevelDataData levelData = Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel);

@@ -189,7 +189,8 @@ public class DancePeople : MonoBehaviour {
         else
         {
             // Otherwise the character snaps to the first point's x and z, keeps its own height,
-            // then drops onto whatever a downward ray hits.
+            // then drops onto whatever a downward ray hits, and walks from the first point.
+            nowPoint = 0;
             transform.position = new Vector3(walkPoints[0].position.x, transform.position.y, walkPoints[0].position.z);
             RaycastHit info;
             if(Physics.Raycast( transform.position, -transform.up, out info))
@@ -546,7 +547,7 @@ public class DancePeople : MonoBehaviour {
 
         // Distance is positive for a target ahead of nowPoint, measured from the current position
         // then point to point on the horizontal plane. A target behind gives a negative sum. A
-        // target not in the array leaves targetIndex at -1 and takes this second branch.
+        // target not in the array leaves targetIndex at -1 and gives 0.
         if(nowPoint<=targetIndex)
         {
 
@@ -563,7 +564,7 @@ public class DancePeople : MonoBehaviour {
                 }
             }
         }
-        else if(nowPoint>targetIndex)
+        else if(nowPoint>targetIndex && targetIndex >= 0)
         {
             
             for (int i = targetIndex; i < walkPoints.Length && i <nowPoint; i++)

@@ -13,7 +13,7 @@ public class GuideNodeReward : MonoBehaviour {
 	public bool useRotate;
 
 	bool doOnce = true;
-	int rewardCoin;
+	public int rewardCoin;
 
 	void Start () {
 

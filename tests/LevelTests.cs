@@ -112,6 +112,12 @@ public class LevelTests : GameTest
         Run(0.5f);
         Assert.True(rule.CarControl && rule.getOffMissionList[0].isActive);
         Assert.Equal("PickUp--Done", rule.getOnMissionList[0].name);
+
+        // A seated rider measures 0 to a point off its path, and walks its path again from the start.
+        DancePeople rider = used[0].people;
+        Assert.Equal(0, rider.GetDistanceOffset(rule.userCar.transform));
+        rider.WalkToTarget(rider.walkPoints, true);
+        Run(3);
     }
 
     [Fact]
@@ -165,6 +171,12 @@ public class LevelTests : GameTest
         Assert.Equal(3, CarParkGameRule.single.level);
         Assert.Equal(3, CarParkGameRule.single.getOnMissionList[0].waitPeopleCount);
         Assert.NotNull(CarParkGameRule.single.userCar);
+
+        // The last level has no next level to unlock; it is won all the same.
+        Main.Sington().GetUserData().nowlevel = 64;
+        StartLevel();
+        Win();
+        Assert.True(rule.uiCtrl.win.activeSelf && Level(64).isLevelCompleted);
     }
 
     /// <summary>The stars the win panel shows.</summary>
@@ -374,6 +386,23 @@ public class LevelTests : GameTest
         for (int i = 0; i < 8; i++) eight.Add(Person());
         Assert.Equal(8, seats.GetWalkOnSeatPositionList(ref eight).Count);
         Assert.Empty(seats.emptySeatPositions);
+
+        // The kept-free seats are door 1's back row: four riders at door 1 get door 1's four seats.
+        seats.GetSeatPositionArray();
+        seats.ForbiddenLastSeats(0.25f);
+        List<DancePeople> four = eight.GetRange(0, 4);
+        four.ForEach(p => p.doorIndex = 1);
+        Assert.Equal(new[] { 1, 1, 1, 1 }, seats.GetWalkOnSeatPositionList(ref four).ConvertAll(s => s.getOnDoorIndex).ToArray());
+
+        // Ten riders fill the eight seats; two stay behind.
+        seats.GetSeatPositionArray();
+        eight.AddRange(new[] { Person(), Person() });
+        Assert.Equal(8, seats.GetWalkOnSeatPositionList(ref eight).Count);
+
+        // The last door running short takes the rest from the first.
+        seats.GetSeatPositionArray();
+        seats.GetSeatPositionList(true, 2, 1);
+        Assert.Equal(new[] { 0, 1, 1 }, seats.GetSeatPositionList(true, 3, 1).ConvertAll(s => s.getOnDoorIndex).ToArray());
         Run(0.1f);
     }
 
