@@ -32,11 +32,11 @@ public class AnchorLocalPosition : MonoBehaviour {
         this.transform.localPosition = this.targetPosition;
         // This is the world-space offset the move caused. Each child is shifted back by it, and
         // the child loop covers direct children only.
-        var newPosition1 = this.transform.position - oldPosition;
+        var offset = this.transform.position - oldPosition;
         for(int i = 0;i < this.transform.childCount; i++)
         {
             var child = this.transform.GetChild(i);
-            child.transform.position -= newPosition1;
+            child.transform.position -= offset;
         }
     }
 }

@@ -101,21 +101,21 @@ public  class EasyPrefabExData : MonoBehaviour {
 
     public void RegisterValue<T>(T addValue, string variable)
     {
-        EasyPrefabsStringData sd = new EasyPrefabsStringData();
-        sd.Name = variable;
+        EasyPrefabsStringData data = new EasyPrefabsStringData();
+        data.Name = variable;
         // The runtime type is used, so a null addValue throws. An int stores "System.Int32".
-        sd.type = addValue.GetType().FullName;
-        sd.value = addValue.ToString();
-        dataList.Add(sd);
+        data.type = addValue.GetType().FullName;
+        data.value = addValue.ToString();
+        dataList.Add(data);
     }
     public void RegisterListValue<T>(List<T> addValue, string variable)
     {
-        EasyPrefabsStringData sd = new EasyPrefabsStringData();
-        sd.Name = variable;
+        EasyPrefabsStringData data = new EasyPrefabsStringData();
+        data.Name = variable;
         // For example, ints 1, 2, 3 give type "List.System.Int32" and value "1,2,3".
-        sd.type = "List."+typeof(T).FullName;
-        sd.value = ListToString<T>(addValue);
-        dataList.Add(sd);
+        data.type = "List."+typeof(T).FullName;
+        data.value = ListToString<T>(addValue);
+        dataList.Add(data);
     }
 
     public static string ListToString<T>(List<T> list) 

@@ -70,7 +70,7 @@ public class TextChangeAnimation : MonoBehaviour
     /// </summary>
     public string soundName = string.Empty;
     bool isEnd = false;
-    private float nowTime = 0;
+    private float startTime = 0;
     /// <summary>
     /// 获取目标数
     /// </summary>
@@ -128,11 +128,11 @@ public class TextChangeAnimation : MonoBehaviour
         }
         if (ignoreTimeScale)
         {
-            nowTime = Time.unscaledTime;
+            startTime = Time.unscaledTime;
         }
         else
         {
-            nowTime = Time.time;
+            startTime = Time.time;
         }
         // While a change is running the count goes on from the number shown to the new target; the
         // sound and duration are left as they are, and the direction flag just set is added
@@ -268,9 +268,9 @@ public class TextChangeAnimation : MonoBehaviour
             {
                 // Fraction of changeTime elapsed since the change started; a changeTime of zero or
                 // less makes this infinite or negative.
-                return (Time.unscaledTime - nowTime) / changeTime;
+                return (Time.unscaledTime - startTime) / changeTime;
             }
-            return (Time.time - nowTime) / changeTime;
+            return (Time.time - startTime) / changeTime;
         }
         if (ignoreTimeScale)
         {

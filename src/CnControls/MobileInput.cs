@@ -106,17 +106,17 @@ namespace CnControls
 		{
 			base.OnDrag (eventData);
 
-			float inverseValueX = HorizintalAxis.Value;
-			float inverseValueY = VerticalAxis.Value;
+			float horizontalValue = HorizintalAxis.Value;
+			float verticalValue = VerticalAxis.Value;
 
-			float signHorizontal = Mathf.Sign (inverseValueX);
-			float signVertical = Mathf.Sign (inverseValueY);
+			float signHorizontal = Mathf.Sign (horizontalValue);
+			float signVertical = Mathf.Sign (verticalValue);
 
 			// The curve is applied to the magnitude and the sign is put back, so a curve over 0..1
 			// shapes both directions alike. For example, -0.5 with a curve giving 0.25 at 0.5
 			// becomes -0.25.
-			HorizintalAxis.Value = (signHorizontal * SensitivityCurve.Evaluate (signHorizontal * inverseValueX));
-			VerticalAxis.Value = (signVertical*SensitivityCurve.Evaluate (signVertical*inverseValueY));
+			HorizintalAxis.Value = (signHorizontal * SensitivityCurve.Evaluate (signHorizontal * horizontalValue));
+			VerticalAxis.Value = (signVertical*SensitivityCurve.Evaluate (signVertical*verticalValue));
 		}
 	}
 }
