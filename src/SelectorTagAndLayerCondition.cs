@@ -94,8 +94,7 @@ public class SelectorTagAndLayerCondition : SelectorCondition {
 
     void CullObjectByExpectLayer(LayerMask expectLayer) {
         for (int i = 0; i < targetSelector.results.Count; i++) {
-            var isContinue = targetSelector.results[i].gameObject.IsInLayerMask(expectLayer);
-            if (!isContinue) {
+            if (!targetSelector.results[i].gameObject.IsInLayerMask(expectLayer)) {
                 targetSelector.results.RemoveAt(i);
                 i--;
             }

@@ -189,8 +189,7 @@ public class TextChangeAnimation : MonoBehaviour
             text = GetComponent<Text>();
         }
         // The number is read after any prefix; int.Parse throws if the label does not end in one.
-        int getNum = int.Parse(Regex.Match(text.text, @"-?\d+\s*$").Value);
-        return getNum;
+        return int.Parse(Regex.Match(text.text, @"-?\d+\s*$").Value);
     }
     void Start()
     {
