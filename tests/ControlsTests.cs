@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 9: the steering controls of the ingame HUD (job 37) and the UI widgets (job 38).
+/// The steering controls of the ingame HUD and the UI widgets.
 /// </summary>
 public class ControlsTests : GameTest
 {

@@ -5,7 +5,7 @@ using GameDataEditor;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1-6: game data, crypto, money, the cover, help and control choice.</summary>
+/// <summary>Game data, crypto, money, the cover, help and control choice.</summary>
 public class CoverTests : GameTest
 {
     static GDEUserDataData User { get { return Main.Sington().GetUserData(); } }

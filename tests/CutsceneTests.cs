@@ -5,7 +5,7 @@ using DarkTonic.MasterAudio;
 using Xunit;
 
 /// <summary>
-/// The graduation cutscene (job 31): level 4 opens with its school node, which blacks out,
+/// The graduation cutscene: level 4 opens with its school node, which blacks out,
 /// places the students at the school point, plays the camera tween and completes when it ends;
 /// then the rules it rests on.
 /// </summary>

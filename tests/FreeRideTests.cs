@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Free ride in the "ingame" scene (jobs 29-30): the free level starts at z -20, checkpoints
+/// Free ride in the "ingame" scene: the free level starts at z -20, checkpoints
 /// stand at z 30, 60 and 90, the fuel panel sits in the HUD; and the rules they rest on.
 /// </summary>
 public class FreeRideTests : GameTest

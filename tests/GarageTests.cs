@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 5: the garage and the shop (jobs 7-14), played in the "Garage" scene.
+/// The garage and the shop, played in the "Garage" scene.
 /// </summary>
 public class GarageTests : GameTest
 {

@@ -6,7 +6,7 @@ using Xunit;
 
 /// <summary>
 /// A level in pro mode: scene "ingame", level 1 picks three people up at z 40, sets them down
-/// at z 100 and ends at the final point at z 150 (jobs 18-28), and the rules they rest on.
+/// at z 100 and ends at the final point at z 150, and the rules they rest on.
 /// </summary>
 public class LevelTests : GameTest
 {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 6: the mode select and the level select (jobs 15-17), opened from the garage's Play.
+/// The mode select and the level select, opened from the garage's Play.
 /// </summary>
 public class ModesTests : GameTest
 {

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 9: the level designers' tools (job 39), run from their context-menu methods on objects
+/// The level designers' tools, run from their context-menu methods on objects
 /// built here, as a designer runs them in the editor.
 /// </summary>
 public class ToolsTests : GameTest

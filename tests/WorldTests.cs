@@ -7,8 +7,7 @@ using DarkTonic.MasterAudio;
 using Xunit;
 
 /// <summary>
-/// Issue 8: the town of the ingame scene and the city scene it adds (jobs 32-36), and the rules
-/// they rest on.
+/// The town of the ingame scene and the city scene it adds, and the rules they rest on.
 /// </summary>
 public class WorldTests : GameTest
 {
