@@ -70,8 +70,7 @@ namespace UnityEngine
             if (FrameTick == null) return;
             foreach (Action<float, float> a in FrameTick.GetInvocationList())
             {
-                Action<float, float> h = a;
-                RunGuarded(() => h(dt, unscaledDt));
+                RunGuarded(() => a(dt, unscaledDt));
             }
         }
     }
