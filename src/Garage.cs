@@ -219,7 +219,7 @@ public class Garage : SDKComponent
         // leaves the counter unchanged and the tip can show later.
         if (WidgetManager.Instance.nowStackSize == 0)
         {
-            GameObject tmp = Instantiate(Resources.Load("Garege_Tip1")) as GameObject;
+            Instantiate(Resources.Load("Garege_Tip1"));
             PlayerPrefs.SetInt("ShowGarageTip1", PlayerPrefs.GetInt("ShowGarageTip1", 0) + 1);
         }
     }

@@ -78,8 +78,7 @@ public class Main : MonoBehaviour
 
     public List<GDECarData> GetAllCars()
     {
-        var car = GDEDataExtensions.GetDataList<GDECarData>();
-        return car;
+        return GDEDataExtensions.GetDataList<GDECarData>();
     }
 
     private void Awake()

@@ -84,18 +84,16 @@ public class ModeInfo : MonoBehaviour
     /// </summary>
     public Vector3 oldCarPosition()
     {
-        Vector3 newPos = new Vector3(PlayerPrefs.GetFloat(carPosition_X),
+        return new Vector3(PlayerPrefs.GetFloat(carPosition_X),
                                     PlayerPrefs.GetFloat(carPosition_Y),
                                     PlayerPrefs.GetFloat(carPosition_Z));
-        return newPos;
     }
 
     public Vector3 oldCarAngle()
     {
-        Vector3 newAngle = new Vector3(PlayerPrefs.GetFloat(carAngle_X),
+        return new Vector3(PlayerPrefs.GetFloat(carAngle_X),
                                     PlayerPrefs.GetFloat(carAngle_Y),
                                     PlayerPrefs.GetFloat(carAngle_Z));
-        return newAngle;
     }
 
     // Use this for initialization
