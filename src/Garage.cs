@@ -101,10 +101,10 @@ public class Garage : SDKComponent
         {
             // Loads a prefab from Resources/ShowBus named by the car's toshow field; a missing
             // prefab makes the cast null and SetParent throws.
-            GameObject b = Instantiate(Resources.Load("ShowBus/" + cars[i].toshow)) as GameObject;
-            b.transform.SetParent(busSpace, false);
+            GameObject carShow = Instantiate(Resources.Load("ShowBus/" + cars[i].toshow)) as GameObject;
+            carShow.transform.SetParent(busSpace, false);
 
-            carShows.Add(b);
+            carShows.Add(carShow);
             // Starts on the vehicle saved in user data; if no key matches, nowCar keeps its
             // serialized value.
             if (cars[i].Key == Main.Sington().GetUserData().nowcar)

@@ -38,11 +38,11 @@ public class ItemListCtrl : MonoBehaviour
     /// <summary>
     /// Only the given button shows its selection mark.
     /// </summary>
-    public void CheckSelect(ItemBuyButton b)
+    public void CheckSelect(ItemBuyButton selected)
     {
         for (int i = 0; i < buttons.Count; i++)
         {
-            buttons[i].SelectImage.gameObject.SetActive(buttons[i] == b);
+            buttons[i].SelectImage.gameObject.SetActive(buttons[i] == selected);
         }
     }
 }

@@ -19,10 +19,10 @@ public class ModeInfo : MonoBehaviour
     {
         if (sington == null)
         {
-            GameObject g = new GameObject();
-            g.name = "ModeInfoSington";
-            DontDestroyOnLoad(g);
-            sington = g.AddComponent<ModeInfo>();
+            GameObject holder = new GameObject();
+            holder.name = "ModeInfoSington";
+            DontDestroyOnLoad(holder);
+            sington = holder.AddComponent<ModeInfo>();
         }
         return sington;
     }
