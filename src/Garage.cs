@@ -507,7 +507,7 @@ public class Garage : SDKComponent
         // Current stat = base + level * increment, shown against the level-5 value. Example: speed
         // 40, speedAdd 4, level 2 gives 48 of a possible 60.
         float targetSpeedCurrent = cars[nowCar].speed + cars[nowCar].nowLevel * cars[nowCar].speedAdd;
-        float targetSpeedMax = cars[nowCar].speed + 5f * cars[nowCar].speedAdd;
+        float targetSpeedMax = cars[nowCar].speed + upgradeMaxLevel * cars[nowCar].speedAdd;
         PropertyDisplayer.SetFullValue(speedProperty, fullSpeedValue);
         PropertyDisplayer.Fill(speedProperty, targetSpeedCurrent, targetSpeedMax);
 
@@ -516,7 +516,7 @@ public class Garage : SDKComponent
 
 
         float targetHandleCurrent = cars[nowCar].handl + cars[nowCar].nowLevel * cars[nowCar].handlAdd;
-        float targetHandleMax = cars[nowCar].handl + 5f * cars[nowCar].handlAdd;
+        float targetHandleMax = cars[nowCar].handl + upgradeMaxLevel * cars[nowCar].handlAdd;
 
         PropertyDisplayer.SetFullValue(handleProperty, fullHandleValue);
         PropertyDisplayer.Fill(handleProperty, targetHandleCurrent, targetHandleMax);
