@@ -85,15 +85,15 @@ public class ModeInfo : MonoBehaviour
     public Vector3 oldCarPosition()
     {
         return new Vector3(PlayerPrefs.GetFloat(carPosition_X),
-                                    PlayerPrefs.GetFloat(carPosition_Y),
-                                    PlayerPrefs.GetFloat(carPosition_Z));
+                           PlayerPrefs.GetFloat(carPosition_Y),
+                           PlayerPrefs.GetFloat(carPosition_Z));
     }
 
     public Vector3 oldCarAngle()
     {
         return new Vector3(PlayerPrefs.GetFloat(carAngle_X),
-                                    PlayerPrefs.GetFloat(carAngle_Y),
-                                    PlayerPrefs.GetFloat(carAngle_Z));
+                           PlayerPrefs.GetFloat(carAngle_Y),
+                           PlayerPrefs.GetFloat(carAngle_Z));
     }
 
     // Use this for initialization
