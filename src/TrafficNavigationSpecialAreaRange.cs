@@ -18,14 +18,14 @@ public class TrafficNavigationSpecialAreaRange : MonoBehaviour
     /// </summary>
     public bool CheckInArea(Vector3 position, bool ignoreUp)
     {
-        bool re = false;
+        bool inArea = false;
         for (int i = 0; i < areaRangeList.Count; i++)
         {
-            re = TrafficNavigation.CheckInRange(areaRangeList[i], position, ignoreUp);
-            if (re)
+            inArea = TrafficNavigation.CheckInRange(areaRangeList[i], position, ignoreUp);
+            if (inArea)
                 break;
         }
-        return re;
+        return inArea;
     }
     [ContextMenu("GetAreaRangeList")]
     public void GetAreaRangeList()
@@ -41,16 +41,16 @@ public class TrafficNavigationSpecialAreaRange : MonoBehaviour
     {
         // Reads the current state from the first renderer, or else the first collider. With
         // neither, the state counts as hidden, so the toggle shows them.
-        bool newState = false;
+        bool currentState = false;
         if (renderList.Count > 0 && renderList[0] != null)
         {
-            newState = renderList[0].enabled;
+            currentState = renderList[0].enabled;
         }
         else if (areaRangeList.Count > 0 && areaRangeList[0] != null)
         {
-            newState = areaRangeList[0].enabled;
+            currentState = areaRangeList[0].enabled;
         }
-        ToggleGizmoItems(!newState);
+        ToggleGizmoItems(!currentState);
     }
     protected void ToggleGizmoItems(bool flag)
     {
