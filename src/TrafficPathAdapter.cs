@@ -75,7 +75,7 @@ public class TrafficPathAdapter : MonoBehaviour {
         for(int j = 0;j < startPoints.Count;j ++)
         {
             List<List<TrafficInfoPoint>> newLists = new List<List<TrafficInfoPoint>>();
-            List<List<TrafficInfoPoint>> roadTemp = new List<List<TrafficInfoPoint>>();
+            List<List<TrafficInfoPoint>> nextPaths = new List<List<TrafficInfoPoint>>();
             List<List<TrafficInfoPoint>> pathListIn = new List<List<TrafficInfoPoint>>();
     
             List<TrafficInfoPoint> newPath = new List<TrafficInfoPoint>();
@@ -95,30 +95,30 @@ public class TrafficPathAdapter : MonoBehaviour {
 
                 for (int i = 0; i < pathListIn.Count; i++)
                 {
-                    List<TrafficInfoPoint> _newPath = pathListIn[i];
+                    List<TrafficInfoPoint> path = pathListIn[i];
 
-                    if (IsRoadEndPoint(_newPath[_newPath.Count - 1]))
+                    if (IsRoadEndPoint(path[path.Count - 1]))
                     {
                         //reach end point
-                        roadComplete.Add(_newPath);
+                        roadComplete.Add(path);
                         continue;
                     }
 
                     newLists.Clear();
                     // newLists is reused, but AddRange below copies the path references before the
                     // next Clear.
-                    newLists.Add(_newPath);
+                    newLists.Add(path);
 
                     nodeAdd = true;
 
                     GetNextPaths(ref newLists);
                     // start add nodes until reach start or reach a dace
-                    roadTemp.AddRange(newLists);
+                    nextPaths.AddRange(newLists);
                 }
 
                 pathListIn.Clear();
-                pathListIn.AddRange(roadTemp);
-                roadTemp.Clear();
+                pathListIn.AddRange(nextPaths);
+                nextPaths.Clear();
             }
         }
 
@@ -158,9 +158,9 @@ public class TrafficPathAdapter : MonoBehaviour {
         int count = pathList.Count;
         for (int i = 0; i < count; i++)
         {
-            List<TrafficInfoPoint> newPath = pathList[i];
+            List<TrafficInfoPoint> path = pathList[i];
 
-            TrafficInfoPoint lastOne = newPath[newPath.Count - 1];
+            TrafficInfoPoint lastOne = path[path.Count - 1];
             if (IsRoadEndPoint(lastOne))
             {
                 continue;
@@ -169,16 +169,16 @@ public class TrafficPathAdapter : MonoBehaviour {
             // An explicit next point takes priority over the connection list.
             if (lastOne.nextTrafficPoint != null)
             {
-                newPath.Add(lastOne.nextTrafficPoint);
+                path.Add(lastOne.nextTrafficPoint);
             }
             else
             {
-                TrafficInfoPoint[] connects = newPath[newPath.Count - 1].connnetPoints;
+                TrafficInfoPoint[] connects = path[path.Count - 1].connnetPoints;
 
                 // A single connection extends the path in place.
                 if (connects.Length == 1)
                 {
-                    newPath.Add(connects[0]);
+                    path.Add(connects[0]);
                 }
                 else //to fork
                 {
@@ -196,7 +196,7 @@ public class TrafficPathAdapter : MonoBehaviour {
                     for (int j = 0; j < connects.Length; j++)
                     {
                         List<TrafficInfoPoint> copyPath = new List<TrafficInfoPoint>();
-                        copyPath.AddRange(newPath);
+                        copyPath.AddRange(path);
                         copyPath.Add(connects[j]);
 
                         pathList.Add(copyPath);
