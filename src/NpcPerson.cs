@@ -295,19 +295,19 @@ public class NpcPerson:MonoBehaviour
     }
 
     Vector3 forwardDirHor;
-    Vector3 CalculateForwardDirHor(Vector3 oldVector3, bool resetY = true)
+    Vector3 CalculateForwardDirHor(Vector3 direction, bool resetY = true)
     {
         // Flattening y is used for facing. The result is normalized, and a zero input stays zero.
-        forwardDirHor.x = oldVector3.x;
+        forwardDirHor.x = direction.x;
         if (resetY)
         {
             forwardDirHor.y = 0;
         }
         else
         {
-            forwardDirHor.y = oldVector3.y;
+            forwardDirHor.y = direction.y;
         }
-        forwardDirHor.z = oldVector3.z;
+        forwardDirHor.z = direction.z;
         return forwardDirHor.normalized;
     }
     /// <summary>
