@@ -14,8 +14,7 @@ public class ReflectionCubeMapTrigger : MonoBehaviour {
         {
             return;
         }
-        var rigidbody = other.GetComponentInParent<Rigidbody>();
-        if (rigidbody != null)
+        if (other.GetComponentInParent<Rigidbody>() != null)
         {
             RenderSettings.customReflection = reflectionSource;
         }

@@ -34,8 +34,7 @@ public class SoundVolumeCheck : MonoBehaviour {
         }
         if (targetAudioSource != null)
         {
-            var volume = PersistentAudioSettings.MixerVolume;
-            if(volume == 0f)
+            if(PersistentAudioSettings.MixerVolume == 0f)
             {
                 // The source is stopped, set not to loop, muted, and given zero range, so that
                 // nothing restarts it audibly later.
