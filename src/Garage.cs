@@ -694,18 +694,6 @@ public class Garage : SDKComponent
         return -1;
     }
 
-    public int GetPaintLockItemIndex(List<GDEItemData> itemList)
-    {
-        for (int i = 0; i < itemList.Count; i++)
-        {
-            if (!itemList[i].isunlock)
-            {
-                return i;
-            }
-        }
-        return -1;
-    }
-
     public void BuyCarClick()
     {
         if (currentState != GarageState.Overview)
@@ -728,7 +716,7 @@ public class Garage : SDKComponent
     /// </summary>
     public void PaintClick()
     {
-        int target = GetPaintLockItemIndex(GetNowCar().paint_list);
+        int target = GetLockItemIndex(GetNowCar().paint_list);
         if (target == -1)
         {
             target = GetNowPaintNumber();

@@ -43,7 +43,7 @@ public class ModeInfo : MonoBehaviour
     {
         get
         {
-           return  nowModeType == ModeTypes.Free ? true : false;
+           return nowModeType == ModeTypes.Free;
         }
     }
     public ModeTypes nowModeType
@@ -52,7 +52,7 @@ public class ModeInfo : MonoBehaviour
         {
             // Re-read from PlayerPrefs on every get, so an unset key yields the ModeTypes value
             // with underlying 0.
-            _nowModeType = (ModeTypes)PlayerPrefs.GetInt(NowTypeKey, 0); ;
+            _nowModeType = (ModeTypes)PlayerPrefs.GetInt(NowTypeKey, 0);
             return _nowModeType;
         }
         set
