@@ -118,7 +118,7 @@ public class BusSeatManager : MonoBehaviour
         {
             // Math.Sign keeps the comparer at -1, 0 or 1; casting the raw float difference would
             // turn gaps under 1 into 0 and treat those seats as equal.
-            return (int)Math.Sign((a.getOnPathLength + a.getOffPathLength) - (b.getOnPathLength + b.getOffPathLength));
+            return Math.Sign((a.getOnPathLength + a.getOffPathLength) - (b.getOnPathLength + b.getOffPathLength));
         });
 
         for (int i = 0; i < totalSeats.Count; i++)
@@ -393,7 +393,7 @@ public class BusSeatManager : MonoBehaviour
         {
             // Within a door, people are ordered by their forward (local z) distance in the road's
             // space.
-            result = (int)Math.Sign(roadInfo.transform.InverseTransformPoint(a.transform.position).z -
+            result = Math.Sign(roadInfo.transform.InverseTransformPoint(a.transform.position).z -
                 roadInfo.transform.InverseTransformPoint(b.transform.position).z);
         }
         return result;
@@ -520,7 +520,7 @@ public class BusSeatManager : MonoBehaviour
         if (result == 0)
         {
             // Column priority is distance from the bus centre line by absolute local x.
-            result = (int)Math.Sign(Mathf.Abs(a.transform.localPosition.x) - Mathf.Abs(b.transform.localPosition.x));
+            result = Math.Sign(Mathf.Abs(a.transform.localPosition.x) - Mathf.Abs(b.transform.localPosition.x));
         }
         return result;
     }

@@ -35,7 +35,7 @@ public class EasyPrefabNode : MonoBehaviour
         for (int i = 0; i < nodeDataList.Count; i++)
         {
             EasyPrefabNodeData data = nodeDataList[i];
-            GameObject node = data.prefab != null ? (GameObject)Instantiate(data.prefab) : new GameObject();
+            GameObject node = data.prefab != null ? Instantiate(data.prefab) : new GameObject();
             node.name = data.name;
             node.transform.SetParent(parents[data.depth], false);
             node.transform.localPosition = data.position;
