@@ -206,9 +206,7 @@ public class CarParkGameRule : MonoBehaviour
 				carQuaternion = carStartPosition.transform.rotation;
 			}
 
-			GameObject temp = (GameObject)Instantiate(carPrefab, carPosition, carQuaternion);
-
-            userCar = temp.GetComponent<RCCCarControllerV2>();
+            userCar = Instantiate(carPrefab, carPosition, carQuaternion).GetComponent<RCCCarControllerV2>();
 			busRoadInfo = userCar.GetComponentInChildren<BusRoadInfo>();
         }
         else
@@ -268,10 +266,9 @@ public class CarParkGameRule : MonoBehaviour
 			}
 			else
 			{
-				Vector3 position1 = new Vector3(ModeInfo.GetSington().oldCarPosition().x,
+				carPosition = new Vector3(ModeInfo.GetSington().oldCarPosition().x,
 				                                ModeInfo.GetSington().oldCarPosition().y + carInitUpOffset,
 				                                ModeInfo.GetSington().oldCarPosition().z);
-                carPosition = position1;
 				carQuaternion = Quaternion.Euler(ModeInfo.GetSington().oldCarAngle());
 
 				if (trafficSystem != null)
@@ -283,9 +280,7 @@ public class CarParkGameRule : MonoBehaviour
 
 			checkPointManager =((GameObject)Instantiate(Resources.Load("Level/FreeModeCheckPointManager"))).GetComponent<FreeModeCheckPointManager>();
 
-			GameObject temp = (GameObject)Instantiate(carPrefab, carPosition, carQuaternion);
-
-            userCar = temp.GetComponent<RCCCarControllerV2>();
+            userCar = Instantiate(carPrefab, carPosition, carQuaternion).GetComponent<RCCCarControllerV2>();
             ToggleUserCarEnable(true, 0.5f);
 
         }
@@ -343,10 +338,9 @@ public class CarParkGameRule : MonoBehaviour
     /// </summary>
     public void OnResetPosition()
     {
-        Vector3 position1 = new Vector3(trafficSystem.oldCarPosition.x,
+        userCar.transform.position = new Vector3(trafficSystem.oldCarPosition.x,
                                         trafficSystem.oldCarPosition.y + carInitUpOffset,
                                         trafficSystem.oldCarPosition.z);
-        userCar.transform.position = position1;
         userCar.transform.eulerAngles = trafficSystem.oldCarAngle;
         userCar.speed = 0;
         userCar.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);

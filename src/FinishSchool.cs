@@ -46,9 +46,7 @@ public class FinishSchool : MonoBehaviour
         isInit = true;
         for (int i = 0; i < animationStudentCount; i++)
         {
-           var res= peopleload.RandomDancePeoplePrefab();
-           var target= Instantiate<DancePeople>(res);
-           nowStudents.Add(target);
+           nowStudents.Add(Instantiate<DancePeople>(peopleload.RandomDancePeoplePrefab()));
         }
     }
    public Vector3 RandomRotationAngle(Vector3 rota)

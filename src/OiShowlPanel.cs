@@ -38,8 +38,7 @@ public class OiShowlPanel : MonoBehaviour
 		}
 		else
 		{
-			float temp =  oilsinton.remainAddoilTime;
-			oilsinton.SetTime(this.remainText, temp);
+			oilsinton.SetTime(this.remainText, oilsinton.remainAddoilTime);
 			pesentText.text=((int)oilsinton.OilPesent()).ToString()+"%";
 			pesentImage.fillAmount=oilsinton.OilPesent()/100;
 			if(fillImg!=null)fillImg.ChangeValue(oilsinton.OilPesent()/100);
@@ -48,7 +47,7 @@ public class OiShowlPanel : MonoBehaviour
 	public void OnBuyOil()
 	{
 		DOVirtual.DelayedCall(0.1f,delegate {
-			GameObject temp=(GameObject)GameObject.Instantiate(Resources.Load("OilAddCanvas"));
+			GameObject.Instantiate(Resources.Load("OilAddCanvas"));
 		});
 	}
 }
