@@ -473,17 +473,17 @@ public class BusSeatManager : MonoBehaviour
 
         List<BusSeatPosition> resultList = new List<BusSeatPosition>();
        
-        BusSeatPosition tempPosition = null;
+        BusSeatPosition pickedSeat = null;
         for (int i = 0; i < count; i++)
         {
             if (targetPositionList.Count > 0)
             {
                 // Picks a random remaining seat; the modulo keeps the index in range.
-                tempPosition = targetPositionList[UnityEngine.Random.Range(0, targetPositionList.Count * 100) % targetPositionList.Count];
-                resultList.Add(tempPosition);
-                targetPositionList.Remove(tempPosition);
-                sourcePositionList.Remove(tempPosition);
-                buddyPostionList.Add(tempPosition);
+                pickedSeat = targetPositionList[UnityEngine.Random.Range(0, targetPositionList.Count * 100) % targetPositionList.Count];
+                resultList.Add(pickedSeat);
+                targetPositionList.Remove(pickedSeat);
+                sourcePositionList.Remove(pickedSeat);
+                buddyPostionList.Add(pickedSeat);
             }
         }
 

@@ -78,12 +78,12 @@ public class GetOnBusNode : MissionNode
         getInList.Clear();
         for (int i=0;i<waitPeopleCount;i++)
         {
-            DancePeople dp = Instantiate(peoplePrefabLoader.RandomDancePeoplePrefab());
-            Transform tf = peoplePositions.RandomGetInPosition();
+            DancePeople person = Instantiate(peoplePrefabLoader.RandomDancePeoplePrefab());
+            Transform standPoint = peoplePositions.RandomGetInPosition();
             // The spawn point is moved to ground height, and its rotation is copied.
-            dp.transform.position = dp.GetGroundPosition(tf.position);
-            dp.transform.rotation = tf.rotation;
-            getInList.Add(dp);
+            person.transform.position = person.GetGroundPosition(standPoint.position);
+            person.transform.rotation = standPoint.rotation;
+            getInList.Add(person);
         }
     }
     public void ParkOK(GameObject obj)

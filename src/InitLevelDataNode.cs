@@ -36,13 +36,13 @@ public class InitLevelDataNode : MissionNode
     {
        // This is the same list as upPosition, so padding here adds the random points to upPosition
        // permanently.
-       var targetNum = upPosition;
-       while (num > targetNum.Count)
+       var positions = upPosition;
+       while (num > positions.Count)
        {
            // Integer Random.Range excludes the max, so the offsets are -1..0 on x and -3..2 on z.
-           targetNum.Add(new Vector3(transform.position.x + Random.Range(-1, 1), transform.position.y, transform.position.z + Random.Range(-3, 3)));
+           positions.Add(new Vector3(transform.position.x + Random.Range(-1, 1), transform.position.y, transform.position.z + Random.Range(-3, 3)));
        }
-       return targetNum;
+       return positions;
     }
     /// <summary>
     /// 播放毕业动画

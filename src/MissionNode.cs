@@ -83,18 +83,18 @@ public class MissionNode : EasyPrefabExData {
 		if (isParent) {
 			if (isParallel) {
 				for (int i = 0; i < transform.childCount; i++) {
-					Transform c = transform.GetChild (i);
-					if (c.GetComponent<MissionNode> () != null) {
-						c.GetComponent<MissionNode> ().MissionStart ();
+					Transform child = transform.GetChild (i);
+					if (child.GetComponent<MissionNode> () != null) {
+						child.GetComponent<MissionNode> ().MissionStart ();
 					}
 				}
 			} else {//串行
 				// Only the first child starts here. Later children start through each child's own
 				// MissionJump.
 				if (transform.childCount > 0) {
-					Transform c = transform.GetChild (0);
-					if (c.GetComponent<MissionNode> () != null) {
-						c.GetComponent<MissionNode> ().MissionStart ();
+					Transform child = transform.GetChild (0);
+					if (child.GetComponent<MissionNode> () != null) {
+						child.GetComponent<MissionNode> ().MissionStart ();
 					}
 				}
 			}
@@ -118,23 +118,23 @@ public class MissionNode : EasyPrefabExData {
 
 	public void MissionJump(){
 		if (jumpType == JumpType.NEXT && transform.parent.childCount > transform.GetSiblingIndex () + 1) {
-			Transform n = transform.parent.GetChild (transform.GetSiblingIndex () + 1);
-			if (n.GetComponent<MissionNode> () != null) {
-				n.GetComponent<MissionNode> ().MissionStart ();
+			Transform sibling = transform.parent.GetChild (transform.GetSiblingIndex () + 1);
+			if (sibling.GetComponent<MissionNode> () != null) {
+				sibling.GetComponent<MissionNode> ().MissionStart ();
 			}
 		}
 		if (jumpType == JumpType.BACK  && transform.GetSiblingIndex ()>0) {
-			Transform n = transform.parent.GetChild (transform.GetSiblingIndex () - 1);
-			if (n.GetComponent<MissionNode> () != null) {
-				n.GetComponent<MissionNode> ().MissionStart ();
+			Transform sibling = transform.parent.GetChild (transform.GetSiblingIndex () - 1);
+			if (sibling.GetComponent<MissionNode> () != null) {
+				sibling.GetComponent<MissionNode> ().MissionStart ();
 			}
 		}
 		// JumpTo is a sibling index under the same parent and must not be negative. An index past
 		// the last child starts nothing.
 		if (jumpType == JumpType.JUMP  && transform.parent.childCount > JumpTo) {
-			Transform n = transform.parent.GetChild (JumpTo);
-			if (n.GetComponent<MissionNode> () != null) {
-				n.GetComponent<MissionNode> ().MissionStart ();
+			Transform sibling = transform.parent.GetChild (JumpTo);
+			if (sibling.GetComponent<MissionNode> () != null) {
+				sibling.GetComponent<MissionNode> ().MissionStart ();
 			}
 		}
 	}
