@@ -69,8 +69,8 @@ public class FinishSchool : MonoBehaviour
    /// 通过节点进行动画播放
    /// </summary>
    /// <param name="data"></param>
-   /// <param name="posNode"></param>
-   public void PlayAnimation(InitLevelDataNode data,Action posNode = null)
+   /// <param name="onEnd"></param>
+   public void PlayAnimation(InitLevelDataNode data,Action onEnd = null)
    {
        if (data != null && schoolPoints.Count > 0)
        {
@@ -89,14 +89,14 @@ public class FinishSchool : MonoBehaviour
                   minDistance = dis.magnitude;
               }
           }
-          PlayAnimation(nowIndex,posNode);
+          PlayAnimation(nowIndex,onEnd);
        }
    }
    /// <summary>
    /// 播放动画
    /// </summary>
    /// <param name="playindex"></param>
-   public void PlayAnimation(int playindex,Action posNode=null)
+   public void PlayAnimation(int playindex,Action onEnd=null)
    {
        // Re-entry is ignored until AnimationEnd clears isPlay, so one cutscene plays at a time.
        if(isPlay)
@@ -107,28 +107,28 @@ public class FinishSchool : MonoBehaviour
        nowPlayIndex = playindex;
        CarParkGameRule.single.StopTime();
        MasterAudio.StopPlaylist("PlaylistController");
-       AnimationNode = posNode;
+       AnimationNode = onEnd;
        InitLoadStudent();
        //将学生转移至当前动画位置
       CarParkGameRule.single.uiCtrl.HideGameUI();
       schoolPoints[nowPlayIndex].targetCamera.enabled = true;
       CarParkGameRule.single.ToggleFinishSchoolAnimation(schoolPoints[nowPlayIndex].transform);
       schoolPoints[nowPlayIndex].ToggleLodSouceObject(true);
-      List<Transform> lostStandTran = new List<Transform>();
-      lostStandTran.AddRange(schoolPoints[nowPlayIndex].studentPosition);
+      List<Transform> freeStandPoints = new List<Transform>();
+      freeStandPoints.AddRange(schoolPoints[nowPlayIndex].studentPosition);
        for(int i=0;i<nowStudents.Count;i++)
        {
-           Transform iTran = null;
-           if (lostStandTran.Count > 0)
+           Transform standPoint = null;
+           if (freeStandPoints.Count > 0)
            {
                // Draws a random free stand position and removes it, so no two students share a
-               // spot; iTran is dereferenced below, so there must be at least as many positions as
-               // students.
-               iTran = lostStandTran[UnityEngine.Random.Range(0, lostStandTran.Count * 100) % lostStandTran.Count];
-               lostStandTran.Remove(iTran);
+               // spot; standPoint is dereferenced below, so there must be at least as many positions
+               // as students.
+               standPoint = freeStandPoints[UnityEngine.Random.Range(0, freeStandPoints.Count * 100) % freeStandPoints.Count];
+               freeStandPoints.Remove(standPoint);
            }
-           nowStudents[i].transform.position = nowStudents[i].GetGroundPosition(iTran.position) ;
-           nowStudents[i].transform.rotation = iTran.rotation;
+           nowStudents[i].transform.position = nowStudents[i].GetGroundPosition(standPoint.position) ;
+           nowStudents[i].transform.rotation = standPoint.rotation;
            nowStudents[i].transform.Rotate(0, UnityEngine.Random.Range(-randomRotationValue, randomRotationValue), 0);
        }
 
