@@ -374,10 +374,10 @@ public class CarParkGameRule : MonoBehaviour
 
 	void DeadAndSetCameraFix()
 	{
-		GameObject tempTransform = new GameObject();
-		tempTransform.transform.position = userCar.transform.position;
-		tempTransform.transform.eulerAngles = userCar.transform.eulerAngles;
-		followCamera.target = tempTransform.transform;
+		GameObject fixedCameraTarget = new GameObject();
+		fixedCameraTarget.transform.position = userCar.transform.position;
+		fixedCameraTarget.transform.eulerAngles = userCar.transform.eulerAngles;
+		followCamera.target = fixedCameraTarget.transform;
 		followCamera.ChangeCameraByName("CarBack",true);
 		followCamera.nowFollowData.useShake = false;
 		ShowOutSideOver();

@@ -171,28 +171,28 @@ public class CarParkUICtrl : MonoBehaviour
     public void SetWinInfo(int starB, int timeB, string starsinfoB, string timeinfoB, int Personbonus)
     {
         nowGameGetMoney = timeB;
-        // starsinfoB must contain a comma, because c[1] is read whenever the child Text exists;
-        // without a comma it throws IndexOutOfRangeException.
+        // starsinfoB must contain a comma, because starParts[1] is read whenever the child Text
+        // exists; without a comma it throws IndexOutOfRangeException.
         starBonue.text = (string.Empty + starB).ToString();
 
         timeBonus.text = (string.Empty + timeB).ToString();
 
         totalBonus.text = (string.Empty + (starB + timeB + Personbonus));
-        string[] c = starsinfoB.Split(',');
-        starInfo.text = c[0];
+        string[] starParts = starsinfoB.Split(',');
+        starInfo.text = starParts[0];
         // The child Text is looked up only while the star label is active, and its second part is
         // written only then.
         if (starInfo.gameObject.activeSelf && starInfo.transform.GetChild(0).GetComponentInChildren<Text>())
         {
-            starInfo.transform.GetChild(0).GetComponentInChildren<Text>().text = c[1];
+            starInfo.transform.GetChild(0).GetComponentInChildren<Text>().text = starParts[1];
         }
         // This whole-string assignment is replaced two lines down by the part before the comma.
         timeInfo.text = timeinfoB;
-        string[] d  = timeinfoB.Split(',');
-        timeInfo.text = d[0];
+        string[] timeParts  = timeinfoB.Split(',');
+        timeInfo.text = timeParts[0];
         if (timeInfo.gameObject.activeSelf && timeInfo.transform.GetChild(0).GetComponentInChildren<Text>())
         {
-            timeInfo.transform.GetChild(0).GetComponentInChildren<Text>().text = d[1];
+            timeInfo.transform.GetChild(0).GetComponentInChildren<Text>().text = timeParts[1];
         }
     }
 
@@ -324,9 +324,9 @@ public class CarParkUICtrl : MonoBehaviour
     public void SetGoodInfo(int goodNumber_,string goodInfo_)
     {
         goodsBonus.text = string.Empty + goodNumber_.ToString();
-        string[] c = goodInfo_.Split(',');
-        goodInfo.text = c[0];
-        goodInfo.transform.GetChild(0).GetComponentInChildren<Text>().text = c[1];
+        string[] goodParts = goodInfo_.Split(',');
+        goodInfo.text = goodParts[0];
+        goodInfo.transform.GetChild(0).GetComponentInChildren<Text>().text = goodParts[1];
     }
 
     private void Update()
@@ -472,50 +472,49 @@ public class RewardInfo
     }
 
     /// <summary>
-    /// Copies every row and the reward total. Every source field read must be assigned on
-    /// targetvalue.
+    /// Copies every row and the reward total. Every field read must be assigned on source.
     /// </summary>
-    public void CopyValue(RewardInfo targetvalue)
+    public void CopyValue(RewardInfo source)
     {
         if (good1Price != null)
         {
-            good1Price.text = targetvalue.good1Price.text;
+            good1Price.text = source.good1Price.text;
         }
         if (good1Num != null)
         {
-            good1Num.text = targetvalue.good1Num.text;
+            good1Num.text = source.good1Num.text;
         }
         if (good1Total != null)
         {
-            good1Total.text = targetvalue.good1Total.text;
+            good1Total.text = source.good1Total.text;
         }
         if (good2Price != null)
         {
-            good2Price.text = targetvalue.good2Price.text;
+            good2Price.text = source.good2Price.text;
         }
         if (good2Num != null)
         {
-            good2Num.text = targetvalue.good2Num.text;
+            good2Num.text = source.good2Num.text;
         }
         if (good2Total != null)
         {
-            good2Total.text = targetvalue.good2Total.text;
+            good2Total.text = source.good2Total.text;
         }
         if (good3Price != null)
         {
-            good3Price.text = targetvalue.good3Price.text;
+            good3Price.text = source.good3Price.text;
         }
         if (good3Num != null)
         {
-            good3Num.text = targetvalue.good3Num.text;
+            good3Num.text = source.good3Num.text;
         }
         if (good3Total != null)
         {
-            good3Total.text = targetvalue.good3Total.text;
+            good3Total.text = source.good3Total.text;
         }
         if (rewardTotal != null)
         {
-            rewardTotal.text = targetvalue.rewardTotal.text;
+            rewardTotal.text = source.rewardTotal.text;
         }
     }
 }
