@@ -267,8 +267,8 @@ public class CarParkGameRule : MonoBehaviour
 			else
 			{
 				carPosition = new Vector3(ModeInfo.GetSington().oldCarPosition().x,
-				                                ModeInfo.GetSington().oldCarPosition().y + carInitUpOffset,
-				                                ModeInfo.GetSington().oldCarPosition().z);
+				                          ModeInfo.GetSington().oldCarPosition().y + carInitUpOffset,
+				                          ModeInfo.GetSington().oldCarPosition().z);
 				carQuaternion = Quaternion.Euler(ModeInfo.GetSington().oldCarAngle());
 
 				if (trafficSystem != null)
@@ -339,8 +339,8 @@ public class CarParkGameRule : MonoBehaviour
     public void OnResetPosition()
     {
         userCar.transform.position = new Vector3(trafficSystem.oldCarPosition.x,
-                                        trafficSystem.oldCarPosition.y + carInitUpOffset,
-                                        trafficSystem.oldCarPosition.z);
+                                                 trafficSystem.oldCarPosition.y + carInitUpOffset,
+                                                 trafficSystem.oldCarPosition.z);
         userCar.transform.eulerAngles = trafficSystem.oldCarAngle;
         userCar.speed = 0;
         userCar.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);

@@ -257,7 +257,7 @@ public class CarParkUICtrl : MonoBehaviour
         else
         {
             CarParkGameRule.single.ShowRateOver();
-            Main.Sington().GetUserData().money += int.Parse(rewardBaseCareer.rewardTotal.text); ;
+            Main.Sington().GetUserData().money += int.Parse(rewardBaseCareer.rewardTotal.text);
             rewardGetCareer.CopyValue(rewardBaseCareer);
             compareRootCareer.SetActive(false);
             rewardRootCareer.SetActive(true);
@@ -285,13 +285,13 @@ public class CarParkUICtrl : MonoBehaviour
         {
             watchAdItemLevel.SetActive(false);
             // Each call adds money again, so this must run once per win.
-            Main.Sington().GetUserData().money += int.Parse(rewardAdd.rewardTotal.text); ;
+            Main.Sington().GetUserData().money += int.Parse(rewardAdd.rewardTotal.text);
             rewardGet.CopyValue(rewardAdd);
         }
         else
         {
             watchAdItemLevel.SetActive(true);
-            Main.Sington().GetUserData().money += int.Parse(rewardBase.rewardTotal.text); ;
+            Main.Sington().GetUserData().money += int.Parse(rewardBase.rewardTotal.text);
             rewardGet.CopyValue(rewardBase);
         }
         UITween.SetTweenShow("winOverButton"); UITween.ShowTween("winOverButton");
@@ -306,13 +306,13 @@ public class CarParkUICtrl : MonoBehaviour
         if (isAdd)
         {
             watchAdItemCareer.SetActive(false);
-            Main.Sington().GetUserData().money += int.Parse(rewardAddCareer.rewardTotal.text); ;
+            Main.Sington().GetUserData().money += int.Parse(rewardAddCareer.rewardTotal.text);
             rewardGetCareer.CopyValue(rewardAddCareer);
         }
         else
         {
             watchAdItemCareer.SetActive(true);
-            Main.Sington().GetUserData().money += int.Parse(rewardBaseCareer.rewardTotal.text); ;
+            Main.Sington().GetUserData().money += int.Parse(rewardBaseCareer.rewardTotal.text);
             rewardGetCareer.CopyValue(rewardBaseCareer);
         }
         UITween.SetTweenShow("winOverButton"); UITween.ShowTween("winOverButton");
